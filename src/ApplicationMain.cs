@@ -1,0 +1,25 @@
+using UnityEngine;
+
+public class ApplicationMain : MonoBehaviour
+{
+    public AppStateMachine playSM;
+
+    void Start()
+    {
+        // Created in Start, so playSM is null during any earlier Update.
+        playSM = new AppStateMachine();
+    }
+
+    private void GameCenterSignBack(bool isbool)
+    {
+    }
+
+    private void OnApplicationFocus(bool focus)
+    {
+    }
+
+    void Update()
+    {
+        playSM.Update();
+    }
+}

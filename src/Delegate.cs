@@ -1,0 +1,27 @@
+using UnityEngine;
+
+/// <summary>
+/// Shared callback shapes; the two-argument form returns Y from a T, for example a query.
+/// </summary>
+public delegate void GameEvent ();
+
+public delegate void GameEvent<T>(T t);
+
+public delegate Y GameEvent<T, Y>(T t);
+
+
+public delegate void LeaderboardLoad ();
+
+public delegate void AchievementLoad ();
+
+public delegate void UploadLeaderboard(bool isbool);
+
+public delegate void UploadAchievement(bool isbool);
+
+public delegate void GameCenterSign(bool isbool);
+
+public delegate void AndroidSDKGameEvent ();
+/// <summary>
+/// Generic overload carrying one payload of type T to listeners.
+/// </summary>
+public delegate void AndroidSDKGameEvent<T> (T obj);
