@@ -8,6 +8,7 @@ public class ApplicationMain : MonoBehaviour
     {
         // Created in Start, so playSM is null during any earlier Update.
         playSM = new AppStateMachine();
+        GameCenterManager.Instance.SetGameCenterInitCallBack(GameCenterSignBack);
     }
 
     private void GameCenterSignBack(bool isbool)

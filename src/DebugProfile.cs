@@ -407,6 +407,14 @@ public class DebugProfile : MonoBehaviour
         
     }
 
+    void OnGUI()
+    {
+        if (Singleton<ProfileToggle>.Instance.Toggle)
+        {
+            Toolbar();
+        }
+    }
+
     void Update()
     {
         // The refresh runs only while the profile toggle is on, and only every _Interval frames.

@@ -14,6 +14,9 @@ public delegate void LeaderboardLoad ();
 
 public delegate void AchievementLoad ();
 
+/// <summary>
+/// Reports the outcome of a score upload; true means the upload succeeded.
+/// </summary>
 public delegate void UploadLeaderboard(bool isbool);
 
 public delegate void UploadAchievement(bool isbool);

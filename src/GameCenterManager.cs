@@ -2,11 +2,6 @@ using UnityEngine;
 using UnityEngine.SocialPlatforms;
 using UnityEngine.SocialPlatforms.GameCenter;
 
-/// <summary>
-/// Reports the outcome of a score upload; true means the upload succeeded.
-/// </summary>
-public delegate void UploadLeaderboard(bool isbool);
-public delegate void UploadAchievement(bool isbool);
 
 public class GameCenterManager
 {
@@ -67,6 +62,7 @@ public class GameCenterManager
 
     private void Init()
     {
+        Social.localUser.Authenticate(HandleAuthenticated);
     }
 
     private GameCenterSign InitCallback;

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public abstract class UI_Achievement : UIBase
+public class UI_Achievement : UIBase
 {
     private GameObject button;
     private TweenScale tween;
@@ -31,6 +31,10 @@ public abstract class UI_Achievement : UIBase
     {
         tween.ResetToBeginning();
         this.transform.gameObject.SetActive(false);
+    }
+
+    public override void Init()
+    {
     }
 
     // Update is called once per frame

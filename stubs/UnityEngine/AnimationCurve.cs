@@ -1,0 +1,50 @@
+// Stand-in for Unity's AnimationCurve and Keyframe: keys joined linearly, clamped at the ends.
+namespace UnityEngine
+{
+    public class AnimationCurve
+    {
+        public Keyframe[] keys;
+
+        public AnimationCurve(params Keyframe[] keys)
+        {
+            this.keys = keys ?? new Keyframe[0];
+        }
+
+        public int length { get { return keys.Length; } }
+
+        public float Evaluate(float time)
+        {
+            if (keys.Length == 0)
+            {
+                return 0f;
+            }
+            if (time <= keys[0].time)
+            {
+                return keys[0].value;
+            }
+            for (int i = 1; i < keys.Length; i++)
+            {
+                Keyframe a = keys[i - 1];
+                Keyframe b = keys[i];
+                if (time <= b.time)
+                {
+                    float span = b.time - a.time;
+                    return span > 0f ? a.value + (b.value - a.value) * (time - a.time) / span : b.value;
+                }
+            }
+            return keys[keys.Length - 1].value;
+        }
+    }
+
+    public struct Keyframe
+    {
+        public float time;
+        public float value;
+
+        public Keyframe(float time, float value)
+        {
+            this.time = time;
+            this.value = value;
+        }
+    }
+}

@@ -1,0 +1,21 @@
+// Stand-in for Unity's AudioMixer: keeps the exposed parameters set on it; no sound is played.
+using System.Collections.Generic;
+
+namespace UnityEngine.Audio
+{
+    public class AudioMixer : Object
+    {
+        Dictionary<string, float> parameters = new Dictionary<string, float>();
+
+        public bool SetFloat(string name, float value)
+        {
+            parameters[name] = value;
+            return true;
+        }
+
+        public bool GetFloat(string name, out float value)
+        {
+            return parameters.TryGetValue(name, out value);
+        }
+    }
+}

@@ -1,0 +1,9 @@
+// Stand-in for Unity's IUserProfile: a player of the social platform.
+namespace UnityEngine.SocialPlatforms
+{
+    public interface IUserProfile
+    {
+        string userName { get; }
+        string id { get; }
+    }
+}
