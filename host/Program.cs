@@ -103,6 +103,7 @@ public static class Program
                 break;
             case "show":
                 ScreenPrinter.Print(Console.Out);
+                Console.Error.WriteLine("--- shown");
                 break;
             default:
                 Console.Error.WriteLine("unknown command " + words[0]);

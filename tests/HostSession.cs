@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Text;
+using System.Threading;
 
 /// <summary>
 /// The host run as a player would: started with options, fed one command a line; Show returns the
@@ -11,6 +12,7 @@ public sealed class HostSession : IDisposable
 {
     readonly Process process;
     readonly StringBuilder log = new StringBuilder();
+    int shown, logged;
 
     public HostSession(string options)
     {
@@ -27,6 +29,11 @@ public sealed class HostSession : IDisposable
             lock (log)
             {
                 log.AppendLine(e.Data);
+                if (e.Data == "--- shown")
+                {
+                    logged++;
+                    Monitor.PulseAll(log);
+                }
             }
         };
         process.BeginErrorReadLine();
@@ -63,6 +70,14 @@ public sealed class HostSession : IDisposable
             if (line.StartsWith("timeScale"))
             {
                 break;
+            }
+        }
+        shown++;
+        lock (log)
+        {
+            while (logged < shown && !process.HasExited)
+            {
+                Monitor.Wait(log, 1000);
             }
         }
         return screen.ToString();
