@@ -43,7 +43,10 @@ public static class Program
             }
         }
         Assembly.Load("Game");
-        UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Main"));
+        GameObject scene = Resources.Load<GameObject>("Main");
+        UnityEngine.Object.Instantiate(scene);
+        // A scene is no asset in Unity: only its instance stays loaded (Resources.FindObjectsOfTypeAll).
+        UnityEngine.Object.DestroyImmediate(scene);
         Player.Broadcast("OnApplicationFocus", true);
         Player.Broadcast("OnApplicationPause", false);
         Frames(1);

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using AssemblyCSharp;
 
 /// <summary>
-/// On-screen debug overlay: the watched values ("Name: value"), the last messages, and the
+/// On-screen debug overlay: the watched values ("Name: value"), the last logged messages, and the
 /// "Profile" toggle that switches DebugProfile on. Instance is set in Awake, before
 /// WatchVarsMgr is first touched in Update, because WatchVarsMgr registers its watches here.
 /// </summary>
@@ -41,6 +41,7 @@ public class DebugConsole : MonoBehaviour
     void Awake()
     {
         Instance = this;
+        Application.logMessageReceived += (condition, stackTrace, type) => Log(condition);
     }
 
     void Update()
