@@ -5,6 +5,7 @@ using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
+[Collection("In-process game state")]
 public class AchievementTests
 {
     static string WaitForTips(HostSession game)

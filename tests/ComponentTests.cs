@@ -8,6 +8,7 @@ using UnityEngine;
 using Xunit;
 
 // Components nothing in the game calls, created and called in-process; one class, as they share the engine's state.
+[Collection("In-process game state")]
 public class ComponentTests
 {
     public ComponentTests()
