@@ -85,7 +85,11 @@ public static class Program
                 Tap(rest);
                 break;
             case "drag":
-                Drag(float.Parse(words[1]), float.Parse(words[2]));
+                Drag(float.Parse(words[1]), float.Parse(words[2]), words.Length < 4 || words[3] != "hold");
+                break;
+            case "release":
+                Input.SetMouse(Input.mousePosition, false);
+                Frames(1);
                 break;
             case "ad":
                 if (!Device.AnswerInterstitial(words[1] == "1"))
@@ -139,9 +143,10 @@ public static class Program
     }
 
     /// <summary>
-    /// Presses at the launcher's point on screen, moves by dx, dy over a few frames and releases.
+    /// Presses at the launcher's point on screen, moves by dx, dy over a few frames and releases
+    /// (or keeps holding, for `drag DX DY hold`, till `release`).
     /// </summary>
-    static void Drag(float dx, float dy)
+    static void Drag(float dx, float dy, bool release)
     {
         Vector3 start = Camera.main.ViewportToScreenPoint(UICamera.mainCamera.WorldToViewportPoint(UI_Launcher.Instance.transform.position));
         Input.SetMouse(start, true);
@@ -152,7 +157,10 @@ public static class Program
             Input.SetMouse(start + new Vector3(dx, dy, 0) * i / steps, true);
             Frames(1);
         }
-        Input.SetMouse(start + new Vector3(dx, dy, 0), false);
-        Frames(1);
+        if (release)
+        {
+            Input.SetMouse(start + new Vector3(dx, dy, 0), false);
+            Frames(1);
+        }
     }
 }
