@@ -37,6 +37,7 @@ public class UI_BallAward : MonoBehaviour {
         temp.text = text;
         // Offset two world units up before converting, so the text sits above the ball.
         temp.transform.position = UIMgr.Instance().WorldToUIPoint(worldPosition + Vector3.up * 2);
+        temp.GetComponent<TweenAlpha>().ResetToBeginning();
         temp.GetComponent<TweenAlpha>().PlayForward();
         temp.GetComponent<TweenAlpha>().SetOnFinished(() => {
             temp.gameObject.SetActive(false);
