@@ -139,10 +139,17 @@ public static class Program
     }
 
     /// <summary>
-    /// Presses at the launcher's point on screen, moves by dx, dy over a few frames and releases.
+    /// Presses at the launcher's point on screen, moves by dx, dy over a few frames and releases;
+    /// outside a game (no launcher shown) it only says so.
     /// </summary>
     static void Drag(float dx, float dy)
     {
+        if (UI_Launcher.Instance == null || !UI_Launcher.Instance.gameObject.activeInHierarchy)
+        {
+            Console.Error.WriteLine("no launcher to drag from");
+            Frames(1);
+            return;
+        }
         Vector3 start = Camera.main.ViewportToScreenPoint(UICamera.mainCamera.WorldToViewportPoint(UI_Launcher.Instance.transform.position));
         Input.SetMouse(start, true);
         Frames(1);
