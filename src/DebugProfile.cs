@@ -409,7 +409,7 @@ public class DebugProfile : MonoBehaviour
 
     void OnGUI()
     {
-        if (Singleton<ProfileToggle>.Instance.Toggle)
+        if (bButton && Singleton<ProfileToggle>.Instance.Toggle)
         {
             Toolbar();
         }
