@@ -3,15 +3,10 @@ namespace UnityEngine
 {
     public class Animation : Behaviour
     {
-        // The clip's name: the one last played, which Play() plays again.
+        // The clip's name: the one last played.
         public string clip;
 
         public bool isPlaying { get; private set; }
-
-        public bool Play()
-        {
-            return clip != null && Play(clip);
-        }
 
         public bool Play(string animation)
         {

@@ -10,8 +10,6 @@ namespace UnityEngine
             this.keys = keys ?? new Keyframe[0];
         }
 
-        public int length { get { return keys.Length; } }
-
         public float Evaluate(float time)
         {
             if (keys.Length == 0)

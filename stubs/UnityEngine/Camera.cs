@@ -3,7 +3,6 @@ namespace UnityEngine
 {
     public class Camera : Behaviour
     {
-        public bool orthographic = true;
         public float orthographicSize = 5f;
         public Rect rect = new Rect(0f, 0f, 1f, 1f);
 
@@ -51,16 +50,6 @@ namespace UnityEngine
         {
             return new Vector3((position.x - rect.x * Screen.width) / (Screen.width * rect.width),
                 (position.y - rect.y * Screen.height) / (Screen.height * rect.height), position.z);
-        }
-
-        public Vector3 WorldToScreenPoint(Vector3 position)
-        {
-            return ViewportToScreenPoint(WorldToViewportPoint(position));
-        }
-
-        public Vector3 ScreenToWorldPoint(Vector3 position)
-        {
-            return ViewportToWorldPoint(ScreenToViewportPoint(position));
         }
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for Unity's Color: RGBA floats, named colours, Lerp and Unity's HSV conversions.
+// Stand-in for Unity's Color: RGBA floats, white, Lerp and Unity's HSV conversions.
 using System;
 using System.Globalization;
 
@@ -19,25 +19,7 @@ namespace UnityEngine
             this.a = a;
         }
 
-        public Color(float r, float g, float b)
-        {
-            this.r = r;
-            this.g = g;
-            this.b = b;
-            a = 1f;
-        }
-
         public static Color white { get { return new Color(1f, 1f, 1f, 1f); } }
-        public static Color black { get { return new Color(0f, 0f, 0f, 1f); } }
-        public static Color clear { get { return new Color(0f, 0f, 0f, 0f); } }
-        public static Color grey { get { return new Color(0.5f, 0.5f, 0.5f, 1f); } }
-        public static Color gray { get { return new Color(0.5f, 0.5f, 0.5f, 1f); } }
-        public static Color red { get { return new Color(1f, 0f, 0f, 1f); } }
-        public static Color green { get { return new Color(0f, 1f, 0f, 1f); } }
-        public static Color blue { get { return new Color(0f, 0f, 1f, 1f); } }
-        public static Color yellow { get { return new Color(1f, 0.921568632f, 0.0156862754f, 1f); } }
-        public static Color cyan { get { return new Color(0f, 1f, 1f, 1f); } }
-        public static Color magenta { get { return new Color(1f, 0f, 1f, 1f); } }
 
         public static Color Lerp(Color a, Color b, float t)
         {
@@ -134,26 +116,6 @@ namespace UnityEngine
                 c.b = Mathf.Clamp01(c.b);
             }
             return c;
-        }
-
-        public static Color operator +(Color x, Color y)
-        {
-            return new Color(x.r + y.r, x.g + y.g, x.b + y.b, x.a + y.a);
-        }
-
-        public static Color operator -(Color x, Color y)
-        {
-            return new Color(x.r - y.r, x.g - y.g, x.b - y.b, x.a - y.a);
-        }
-
-        public static Color operator *(Color x, Color y)
-        {
-            return new Color(x.r * y.r, x.g * y.g, x.b * y.b, x.a * y.a);
-        }
-
-        public static Color operator *(Color x, float d)
-        {
-            return new Color(x.r * d, x.g * d, x.b * d, x.a * d);
         }
 
         // Unity compares colours approximately, as 4-vectors closer than 1e-5.

@@ -1,6 +1,4 @@
 // Stand-in for Unity's Component: the object it sits on and the lookups it forwards there.
-using System;
-
 namespace UnityEngine
 {
     public class Component : Object
@@ -10,12 +8,6 @@ namespace UnityEngine
         public Transform transform
         {
             get { return gameObject.transform; }
-        }
-
-        public string tag
-        {
-            get { return gameObject.tag; }
-            set { gameObject.tag = value; }
         }
 
         public override string name
@@ -31,19 +23,9 @@ namespace UnityEngine
             }
         }
 
-        public Component GetComponent(Type type)
-        {
-            return gameObject.GetComponent(type);
-        }
-
         public T GetComponent<T>()
         {
             return gameObject.GetComponent<T>();
-        }
-
-        public T[] GetComponents<T>()
-        {
-            return gameObject.GetComponents<T>();
         }
 
         public T GetComponentInChildren<T>()
@@ -56,19 +38,9 @@ namespace UnityEngine
             return gameObject.GetComponentInChildren<T>(includeInactive);
         }
 
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false)
-        {
-            return gameObject.GetComponentsInChildren<T>(includeInactive);
-        }
-
         public T GetComponentInParent<T>()
         {
             return gameObject.GetComponentInParent<T>();
-        }
-
-        public void SendMessage(string methodName, object value = null)
-        {
-            gameObject.SendMessage(methodName, value);
         }
     }
 }

@@ -18,11 +18,6 @@ namespace UnityEngine
             return button == 0 && pressed;
         }
 
-        public static bool GetMouseButtonDown(int button)
-        {
-            return button == 0 && pressed && !pressedLastFrame;
-        }
-
         public static bool GetMouseButtonUp(int button)
         {
             return button == 0 && !pressed && pressedLastFrame;

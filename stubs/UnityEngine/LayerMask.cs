@@ -1,6 +1,4 @@
 // Stand-in for Unity's LayerMask: the project's layer table (Unity's built-in layers and the game's ball layers 8..13).
-using System.Collections.Generic;
-
 namespace UnityEngine
 {
     public struct LayerMask
@@ -22,42 +20,9 @@ namespace UnityEngine
             names[13] = "BALL_YELLOW";
         }
 
-        public int value;
-
-        public static implicit operator int(LayerMask mask)
-        {
-            return mask.value;
-        }
-
-        public static implicit operator LayerMask(int intVal)
-        {
-            LayerMask mask;
-            mask.value = intVal;
-            return mask;
-        }
-
         public static int NameToLayer(string layerName)
         {
             return layerName == null ? -1 : System.Array.IndexOf(names, layerName);
-        }
-
-        public static string LayerToName(int layer)
-        {
-            return layer >= 0 && layer < names.Length ? names[layer] ?? "" : "";
-        }
-
-        public static int GetMask(params string[] layerNames)
-        {
-            int mask = 0;
-            foreach (string n in layerNames)
-            {
-                int layer = NameToLayer(n);
-                if (layer != -1)
-                {
-                    mask |= 1 << layer;
-                }
-            }
-            return mask;
         }
     }
 }

@@ -43,11 +43,5 @@ namespace UnityEngine
         {
             offsets[name] = value;
         }
-
-        public Vector2 GetTextureOffset(string name)
-        {
-            Vector2 offset;
-            return offsets.TryGetValue(name, out offset) ? offset : new Vector2(0, 0);
-        }
     }
 }

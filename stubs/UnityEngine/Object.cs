@@ -72,11 +72,6 @@ namespace UnityEngine
             return (T)Instantiate((Object)original, parent);
         }
 
-        public static Object Instantiate(Object original)
-        {
-            return Instantiate(original, null);
-        }
-
         /// <summary>
         /// Clones a GameObject hierarchy (or a component's whole object): fresh component instances
         /// get the original's serialised fields, with references into the hierarchy remapped.

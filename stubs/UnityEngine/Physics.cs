@@ -90,8 +90,8 @@ namespace UnityEngine
                     Vector3 velocityA = VelocityOf(pair.a);
                     Vector3 velocityB = VelocityOf(pair.b);
                     var contacts = new[] { new ContactPoint((pair.a.WorldCenter + pair.b.WorldCenter) / 2f) };
-                    Send(pair.a, "OnCollisionEnter", new Collision(pair.b, velocityB - velocityA, contacts));
-                    Send(pair.b, "OnCollisionEnter", new Collision(pair.a, velocityA - velocityB, contacts));
+                    Send(pair.a, "OnCollisionEnter", new Collision(velocityB - velocityA, contacts));
+                    Send(pair.b, "OnCollisionEnter", new Collision(velocityA - velocityB, contacts));
                 }
             }
             foreach (Pair pair in ended)
@@ -104,8 +104,7 @@ namespace UnityEngine
             }
         }
 
-        // Every collider within radius of origin (the sweep along direction is not modelled);
-        // point is the collider's surface point nearest the origin, distance 0 as for a start overlap.
+        // Every collider within radius of origin (the sweep along direction is not modelled).
         public static RaycastHit[] SphereCastAll(Vector3 origin, float radius, Vector3 direction)
         {
             var hits = new List<RaycastHit>();
@@ -120,8 +119,6 @@ namespace UnityEngine
                 hits.Add(new RaycastHit
                 {
                     collider = collider,
-                    point = centre + (origin - centre).normalized * colliderRadius,
-                    distance = 0f,
                 });
             }
             return hits.ToArray();

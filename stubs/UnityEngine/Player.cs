@@ -107,12 +107,6 @@ namespace UnityEngine
             }
         }
 
-        public static IEnumerable<T> Behaviours<T>()
-        {
-            return Object.all.OfType<T>().Where(c => c is Component comp && !comp.destroyed && !comp.gameObject.isAsset
-                && comp.gameObject.activeInHierarchy && (!(comp is Behaviour b) || b.enabled)).ToList();
-        }
-
         static List<MonoBehaviour> Live()
         {
             return Object.all.OfType<MonoBehaviour>().Where(mb => mb.isOn).ToList();

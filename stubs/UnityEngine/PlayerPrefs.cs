@@ -58,16 +58,6 @@ namespace UnityEngine
             return Values.TryGetValue(key, out string v) && int.TryParse(v, NumberStyles.Integer, CultureInfo.InvariantCulture, out int i) ? i : defaultValue;
         }
 
-        public static void SetFloat(string key, float value)
-        {
-            Values[key] = value.ToString(CultureInfo.InvariantCulture);
-        }
-
-        public static float GetFloat(string key, float defaultValue = 0f)
-        {
-            return Values.TryGetValue(key, out string v) && float.TryParse(v, NumberStyles.Float, CultureInfo.InvariantCulture, out float f) ? f : defaultValue;
-        }
-
         public static void SetString(string key, string value)
         {
             Values[key] = value ?? string.Empty;

@@ -8,8 +8,6 @@ namespace UnityEngine
         [System.NonSerialized]
         Material instance;
 
-        public bool enabled { get; set; } = true;
-
         public Material sharedMaterial
         {
             get { return m_SharedMaterial; }

@@ -8,14 +8,7 @@ namespace UnityEngine
         public float mass = 1f;
         public float drag;
         public bool isKinematic;
-        public bool useGravity = true;
         public RigidbodyConstraints constraints;
-
-        public Vector3 position
-        {
-            get { return transform.position; }
-            set { transform.position = value; }
-        }
 
         public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force)
         {

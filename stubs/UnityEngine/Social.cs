@@ -37,14 +37,5 @@ namespace UnityEngine
                 callback(false);
             }
         }
-
-        public static void ReportScore(long score, string board, Action<bool> callback)
-        {
-            Debug.Log("Social: ReportScore " + score + " to " + board + " refused");
-            if (callback != null)
-            {
-                callback(false);
-            }
-        }
     }
 }
