@@ -133,7 +133,7 @@ namespace UnityEngine
 
         static bool Serialised(FieldInfo f, bool stub)
         {
-            if (f.IsStatic || f.IsLiteral || f.IsInitOnly || f.IsNotSerialized)
+            if (f.IsStatic || f.IsLiteral || f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute)))
             {
                 return false;
             }
@@ -208,7 +208,7 @@ namespace UnityEngine
                 result = list;
                 return true;
             }
-            if (type.IsSerializable && type.GetConstructor(Type.EmptyTypes) != null && !(value is Delegate))
+            if (type.IsDefined(typeof(SerializableAttribute), false) && type.GetConstructor(Type.EmptyTypes) != null && !(value is Delegate))
             {
                 object copy = Activator.CreateInstance(type);
                 foreach (FieldInfo f in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
