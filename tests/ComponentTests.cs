@@ -93,6 +93,18 @@ public class ComponentTests
         Assert.Equal((1, 0), (ok, fail));
         share.ShareCallBack("Cancel");
         Assert.Equal((1, 1), (ok, fail));
+
+        // The default picture comes from the Main view, as the host loads it.
+        GameObject main = UnityEngine.Object.Instantiate(UnityEngine.Resources.Load<GameObject>("Main"));
+        Frames(2);
+        File.Delete(path);
+        FKSDK.Instance.TakeScreenShotAndShare("title", "url", () => ok++, () => fail++, false);
+        Frames(3);
+        UnityEngine.Object.Destroy(main);
+        Assert.Equal(64, Texture2D.FromPng("lastss", File.ReadAllBytes(path)).width);
+        FKSDK.Instance.ShareCallBack("Success");
+        FKSDK.Instance.ShareCallBack("Cancel");
+        Assert.Equal((2, 2), (ok, fail));
     }
 
     [Fact]
