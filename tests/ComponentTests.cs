@@ -97,7 +97,6 @@ public class ComponentTests
         // The default picture comes from the Main view, as the host loads it.
         GameObject main = UnityEngine.Object.Instantiate(UnityEngine.Resources.Load<GameObject>("Main"));
         Frames(2);
-        File.Delete(path);
         FKSDK.Instance.TakeScreenShotAndShare("title", "url", () => ok++, () => fail++, false);
         Frames(3);
         UnityEngine.Object.Destroy(main);
