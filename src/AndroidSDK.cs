@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 
 public class AndroidSDK:MonoBehaviour {
@@ -61,9 +62,9 @@ public class AndroidSDK:MonoBehaviour {
 		// Instance; using one before any Awake throws NullReferenceException.
 		_instance = this;
 		// The setter stores this only on the very first run, so later launches keep the saved
-		// date. It is written in the current culture's format and parsed back with
-		// Convert.ToDateTime.
-		FirstStartTime = System.DateTime.Now.ToString ();
+		// date. It is written in the invariant culture's format and parsed back with
+		// Convert.ToDateTime in the same culture.
+		FirstStartTime = System.DateTime.Now.ToString (CultureInfo.InvariantCulture);
     }
 
 	// Use this for initialization
@@ -257,7 +258,7 @@ public class AndroidSDK:MonoBehaviour {
 			case _time.housrs:
                 return dtF.Hours;
 			case _time.minutes:
-                return dtF.Minutes;
+                return (int)dtF.TotalMinutes;
             default:
                 return -1;
         }
@@ -272,7 +273,7 @@ public class AndroidSDK:MonoBehaviour {
         int timedifference = 0;
         if (IsRated==false)
         {
-			timedifference = TDOA(Convert.ToDateTime(FirstStartTime), System.DateTime.Now,_time.minutes);//时间差
+			timedifference = TDOA(Convert.ToDateTime(FirstStartTime, CultureInfo.InvariantCulture), System.DateTime.Now,_time.minutes);//时间差
             int timeinterval = int.Parse(TIME_INTERVAL);
             if (timedifference != -1)
             {

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 
 using UnityEngine;
 
@@ -42,9 +43,9 @@ public class GameSave
             }
             if (PlayerPrefs.HasKey("NowDay"))
             {
-                // Stored with ToString and read with Parse, both in the current culture, so only
+                // Stored with ToString and read with Parse, both in the invariant culture, so only
                 // whole seconds survive the round trip.
-                Instance.now = DateTime.Parse(PlayerPrefs.GetString("NowDay", DateTime.Now.ToString()));
+                Instance.now = DateTime.Parse(PlayerPrefs.GetString("NowDay", DateTime.Now.ToString(CultureInfo.InvariantCulture)), CultureInfo.InvariantCulture);
             }
             return Instance.now;
         }
@@ -52,7 +53,7 @@ public class GameSave
         {
             Instance.now = value;
 
-            PlayerPrefs.SetString("NowDay", Instance.now.ToString());
+            PlayerPrefs.SetString("NowDay", Instance.now.ToString(CultureInfo.InvariantCulture));
 
             PlayerPrefs.Save();
         }
@@ -157,7 +158,7 @@ public class GameSave
         }
         set
         {
-            if (Instance.shake != value)
+            if (Shake != value)
             {
 
                 Instance.shake = value;
@@ -271,7 +272,7 @@ public class GameSave
         set
         {
             // Uses <=, so a value equal to the record is still written; lower values are ignored.
-            if (Instance.best <= value)
+            if (Best <= value)
             {
 
                 Instance.best = value;

@@ -129,7 +129,8 @@ public class EndTests
             Assert.Contains("ui UILobby/Best/Num \"" + best + "\"", lobby);
             Assert.DoesNotContain("ball ", lobby);
         }
-        string first = DateTime.Now.AddMinutes(-40).ToString(CultureInfo.InvariantCulture);
+        // 70 minutes: past the 30-minute interval, though its minutes part (10) is not.
+        string first = DateTime.Now.AddMinutes(-70).ToString(CultureInfo.InvariantCulture);
         string data;
         using (HostSession game = Start("Interstitial=1", "FirstStartTime\t" + first + "\n"))
         {
