@@ -44,6 +44,8 @@ public class UI_Tips : UIBase
 
 	private void OnCloseME(GameObject go)
 	{
+		// Unwired at once, so a second tap cannot remove another reward before the screen reopens.
+		UIEventListener.Get(this.Yes).onClick = null;
 		// The shown reward is removed before closing, so the next call moves on to the following
 		// reward in the queue.
 		AchievementManager.Instance().Reward.RemoveAt(0);

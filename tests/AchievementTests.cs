@@ -34,7 +34,8 @@ public class AchievementTests
             Assert.Contains("ui UI_Tips/BG/Tips \"Play 15 games\"", screen);
             Assert.Contains("ui UI_Tips/BG/Button/Label \"Awesome\"", screen);
             Assert.Contains("ui UI_Tips/BG/Skin sprite trail_2", game.Show("tap Button", "wait 0.5"));
-            Assert.Contains("ui UI_Tips/BG/Tips \"Score 500 points in total\"", game.Show("tap Button", "wait 0.7"));
+            // A double tap closes only the shown reward.
+            Assert.Contains("ui UI_Tips/BG/Tips \"Score 500 points in total\"", game.Show("tap Button", "tap Button", "wait 0.7"));
             screen = game.Show("tap Button", "wait 0.7");
             Assert.Contains("ui UI_Tips/BG/Skin sprite ball_3", screen);
             Assert.Contains("ui UI_Tips/BG/Tips \"Score 2000 points in total\"", screen);
