@@ -93,7 +93,7 @@ public class BallEntity : MonoBehaviour
                     Rigidbody.mass = level;
                 }
                 // Picks a cell in a 3-column atlas: level 1 gives (1, 1), level 4 gives (1, 0.67).
-                bodyRenderer.material.SetTextureOffset("_MainTex", new Vector2((1 + ((level - 1) % 3) * 0.33f), (1 - Mathf.RoundToInt(level / 3f - 0.5f) * 0.33f)));
+                bodyRenderer.material.SetTextureOffset("_MainTex", new Vector2((1 + ((level - 1) % 3) * 0.33f), (1 - ((level - 1) / 3) * 0.33f)));
                 // Setting Blowing here starts the countdown that BlowHandle runs.
                 if (level >= GameDefine.boom_Num)
                 {

@@ -62,8 +62,8 @@ public class DebugProfile : MonoBehaviour
         {
             case (int)ResourcesType.UIAtlas:
                 // This tab rescans atlases itself on every call, so its list does not depend on
-                // the refresh in Update.
-                _UIAtlass = Resources.FindObjectsOfTypeAll(typeof(UIAtlas));
+                // the refresh in Update. Atlases without a texture are left out, as in the labels.
+                _UIAtlass = Array.FindAll(Resources.FindObjectsOfTypeAll(typeof(UIAtlas)), a => (a as UIAtlas).texture != null);
                 List<string> atlases = AtlasList();
 
                 GUI.Label(new Rect(20, 130, 200, 45), "TotalUseMemorySize:" + _TotalMemorySize.ToString() + "M");
@@ -112,8 +112,8 @@ public class DebugProfile : MonoBehaviour
 
     /// <summary>
     /// Builds one label per atlas that has a texture, and adds each size in megabytes to the
-    /// running total. Atlases without a texture are skipped, so grid indices can fall out of line
-    /// with _UIAtlass.
+    /// running total. Atlases without a texture are skipped; the UIAtlas tab leaves them out of
+    /// _UIAtlass too, so grid indices stay in line with it.
     /// </summary>
     List<string> AtlasList()
     {
@@ -244,13 +244,13 @@ public class DebugProfile : MonoBehaviour
             foreach(MeshRenderer mesh in node.FoundInMeshRenders)
             {
 
-                // Reading Renderer.material gives the renderer its own material instance if it
-                // does not already have one.
-                if (mesh == null || mesh.material == null)
+                // The shared material is read, so looking gives no renderer its own material
+                // instance.
+                if (mesh == null || mesh.sharedMaterial == null)
                 {
                     continue;
                 }
-                Texture texrue = mesh.material.mainTexture;
+                Texture texrue = mesh.sharedMaterial.mainTexture;
 
 
                 if (texrue == null)
@@ -273,11 +273,11 @@ public class DebugProfile : MonoBehaviour
             }
             foreach (SkinnedMeshRenderer skinnemesh in node.FoundInSkinnedMeshRenderer)
             {
-                if(skinnemesh == null || skinnemesh.material == null)
+                if(skinnemesh == null || skinnemesh.sharedMaterial == null)
                 {
                     continue;
                 }
-                Texture texture = skinnemesh.material.mainTexture;
+                Texture texture = skinnemesh.sharedMaterial.mainTexture;
 
                 if (texture == null)
                 {

@@ -118,8 +118,8 @@ public class GameCenterManager
     }
     string LeaderboardId = "3DTQ2_Rank";
     /// <summary>
-    /// Takes the best score from scores[0], which assumes the loaded list is non-empty and sorted
-    /// best-first.
+    /// Takes the best score from scores[0], which assumes the loaded list is sorted best-first; an
+    /// empty list leaves it unchanged.
     /// </summary>
     public void HandLoadleLeaderboard(bool isbool)
     {
@@ -127,7 +127,8 @@ public class GameCenterManager
         {
             rank = obj.localUserScore.rank;   
             localScore = obj.localUserScore.value;   
-            maxScore = obj.scores[0].value; 
+            if (obj.scores.Length > 0)
+                maxScore = obj.scores[0].value; 
         }
       
     }
@@ -203,9 +204,13 @@ public class GameCenterManager
     private void HandleProgressReported(bool success)
     {
         Debug.Log("*** HandleProgressReported: success = " + success);
+        // upLoadEventCallBack is never assigned in this class, so it is called only when set.
+        if (upLoadEventCallBack == null)
+        {
+            return;
+        }
         if (success == true)
         {
-            // upLoadEventCallBack is never assigned in this class, so this call dereferences null.
             upLoadEventCallBack(true);
         }
         else

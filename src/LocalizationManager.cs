@@ -16,10 +16,11 @@ public class LocalizationManager
            asset = Resources.Load<TextAsset>("Language/English");
         }
         string str = asset.text;
-        string[] array = str.Split('\n');
+        string[] array = str.Split('\r', '\n');
         foreach (var item in array)
         {
-            if (string.IsNullOrEmpty(item))
+            // Blank lines and lines without '=' are skipped.
+            if (string.IsNullOrEmpty(item) || !item.Contains("="))
                 continue;
             // Each line is split as key=value; a value that itself contains '=' is cut at the
             // second '='. A duplicate key makes Add throw.

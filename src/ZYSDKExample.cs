@@ -44,15 +44,12 @@ public class ZYSDKExample : MonoBehaviour {
 		zyTools.kOnGetParamError += OnGetParamError;
 	}
 
-	/// <summary>
-	/// kOnGetParamError is not detached here, so it stays attached to zyTools after this component
-	/// is destroyed.
-	/// </summary>
 	void OnDestroy ()
 	{
 		zyTools.kOnGetParamBack -= OnGetParamSuccess;
 		zyTools.kOnRateBlock -= OnRateSuccess;
 		zyTools.kOnBigPicClose -= OnBigPicAdClose;
+		zyTools.kOnGetParamError -= OnGetParamError;
 	}
 
 	#region CallBack

@@ -101,6 +101,10 @@ namespace Share{
 			yield return 0;
 			byte[] bytes = texture1.EncodeToPNG();
 			File.WriteAllBytes(sspath, bytes);
+			// Only the screenshot is this call's own texture; picDefault stays.
+			if (useScreenShot) {
+				Destroy (texture1);
+			}
 			Debug.Log("Screenshot saved: " + sspath);
 			OnShareimage(shareTitle ,sspath ,shareUrl ,OKCallback,FailCallBack);
 		}
