@@ -8,7 +8,7 @@ public class DebugTests
         return int.Parse(Regex.Match(screen, @"gui Label: FPS: (\d+)").Groups[1].Value);
     }
 
-    // Job 27: during play the console draws FPS, the memory watches and the latest logged messages.
+    // During play the console draws FPS, the memory watches and the latest logged messages.
     [Fact]
     public void ConsoleShowsWatchesAndLoggedMessages()
     {
@@ -28,7 +28,7 @@ public class DebugTests
         }
     }
 
-    // Job 28: the console's Profile toggle opens the profiler; its four tabs list what is loaded, with sizes.
+    // The console's Profile toggle opens the profiler; its four tabs list what is loaded, with sizes.
     [Fact]
     public void ProfileTabsListResourcesWithSizes()
     {

@@ -38,7 +38,7 @@ public class StartTests
         return screen.Split('\n').First(l => l.StartsWith(start)).Trim();
     }
 
-    // Job 2: Shake and Mute flip in the lobby and in the pause panel, drive the mixer and stay after a restart.
+    // Shake and Mute flip in the lobby and in the pause panel, drive the mixer and stay after a restart.
     [Fact]
     public void SettingsFlipInLobbyAndPauseAndStayAfterRestart()
     {
@@ -70,7 +70,7 @@ public class StartTests
         }
     }
 
-    // Job 11: best, counters, unlocks and the chosen trail outlive the process.
+    // Best, counters, unlocks and the chosen trail outlive the process.
     [Fact]
     public void SavesKeptAfterRestart()
     {
@@ -109,7 +109,7 @@ public class StartTests
         }
     }
 
-    // Job 21: sign-in is tried and refused; unsigned, the leaderboard is not shown and a score report answers false.
+    // Sign-in is tried and refused; unsigned, the leaderboard is not shown and a score report answers false.
     [Fact]
     public void GameCenterRefusedSoNoLeaderboardAndReportFails()
     {
@@ -137,7 +137,7 @@ public class StartTests
         Assert.False(reported);
     }
 
-    // Job 24: FitScreen letterboxes a wide screen in x and a tall one in y; the launcher still shoots.
+    // FitScreen letterboxes a wide screen in x and a tall one in y; the launcher still shoots.
     [Fact]
     public void ScreenFitLetterboxesTheCamera()
     {
