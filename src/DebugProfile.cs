@@ -6,10 +6,10 @@ using Object = UnityEngine.Object;
 public class DebugProfile : MonoBehaviour
 {
     /// <summary>
-    /// Despite the name this is bytes per megabyte, so dividing a byte count by it gives megabytes,
-    /// e.g. 2097152 / 1048576 = 2.00M.
+    /// Bytes per megabyte, so dividing a byte count by it gives megabytes, e.g. 2097152 / 1048576 =
+    /// 2.00M.
     /// </summary>
-    const float _KBSize = 1024 * 1024;
+    const float _MBSize = 1024 * 1024;
     /// <summary>
     /// Update refreshes the atlas and texture arrays only on every 10th frame, e.g. frames 10, 20,
     /// 30.
@@ -133,7 +133,7 @@ public class DebugProfile : MonoBehaviour
                 }
 
                 // For example, a texture using 4194304 bytes shows as 4.00M.
-                float size = UnityEngine.Profiling.Profiler.GetRuntimeMemorySize(atlas.texture) / _KBSize;
+                float size = UnityEngine.Profiling.Profiler.GetRuntimeMemorySize(atlas.texture) / _MBSize;
                 _TotalMemorySize += size;
 
                 list.Add(string.Format("{0}: {1:N2}M\n{2}x{3}", item.name , size, atlas.texture.width, atlas.texture.height));
@@ -170,7 +170,7 @@ public class DebugProfile : MonoBehaviour
                 {
                     continue;
                 }
-                float size = UnityEngine.Profiling.Profiler.GetRuntimeMemorySize(node.mainTexture) / _KBSize;
+                float size = UnityEngine.Profiling.Profiler.GetRuntimeMemorySize(node.mainTexture) / _MBSize;
                 list.Add(string.Format("{0}: {1:N2}M\n{2}x{3}", node.mainTexture.name,size, node.mainTexture.width, node.mainTexture.height));
                 _TotalMemorySize += size;
             }
@@ -259,7 +259,7 @@ public class DebugProfile : MonoBehaviour
                 }
 
                 _Materials.Add(texrue);         
-                float size = UnityEngine.Profiling.Profiler.GetRuntimeMemorySize(texrue) / _KBSize;
+                float size = UnityEngine.Profiling.Profiler.GetRuntimeMemorySize(texrue) / _MBSize;
                 list.Add(string.Format("{0} {1:N2}M\n{2}x{3}", texrue.name, size, texrue.width, texrue.height));
                 _TotalMemorySize += size ;
             }
@@ -285,7 +285,7 @@ public class DebugProfile : MonoBehaviour
                 }
 
                 _Materials.Add(texture);
-                float size = UnityEngine.Profiling.Profiler.GetRuntimeMemorySize(texture) / _KBSize;
+                float size = UnityEngine.Profiling.Profiler.GetRuntimeMemorySize(texture) / _MBSize;
                 list.Add(string.Format("{0} {1:N2}M\n{2}x{3}", texture.name, size, texture.width, texture.height));
                 _TotalMemorySize += size;
             }

@@ -11,7 +11,7 @@ namespace AssemblyCSharp
 		/// <summary>
 		/// Bytes per megabyte, so the memory readouts are shown in MB.
 		/// </summary>
-		const float _KBSize = 1024 * 1024;
+		const float _MBSize = 1024 * 1024;
 		int _Interval = 10;
         float DeltaTime = 0.0f;
 
@@ -78,11 +78,11 @@ namespace AssemblyCSharp
 		void Update_Mem(float fElapsed)
 		{
             // For example, 536870912 bytes is formatted as "512.00".
-            _TotalMemory.Value = string.Format("{0:N2}", UnityEngine.Profiling.Profiler.GetTotalAllocatedMemory() / _KBSize) ;
-            _TotalReservedMemory.Value = string.Format("{0:N2}", UnityEngine.Profiling.Profiler.GetTotalReservedMemory() / _KBSize);
-            _TotalUnusedReservedMemory.Value = string.Format("{0:N2}", UnityEngine.Profiling.Profiler.GetTotalUnusedReservedMemory() / _KBSize);
-            _MonoHeapSize.Value = string.Format("{0:N2}", UnityEngine.Profiling.Profiler.GetMonoHeapSize() / _KBSize);
-            _MonoUsedSize.Value = string.Format("{0:N2}", UnityEngine.Profiling.Profiler.GetMonoUsedSize() / _KBSize);
+            _TotalMemory.Value = string.Format("{0:N2}", UnityEngine.Profiling.Profiler.GetTotalAllocatedMemory() / _MBSize) ;
+            _TotalReservedMemory.Value = string.Format("{0:N2}", UnityEngine.Profiling.Profiler.GetTotalReservedMemory() / _MBSize);
+            _TotalUnusedReservedMemory.Value = string.Format("{0:N2}", UnityEngine.Profiling.Profiler.GetTotalUnusedReservedMemory() / _MBSize);
+            _MonoHeapSize.Value = string.Format("{0:N2}", UnityEngine.Profiling.Profiler.GetMonoHeapSize() / _MBSize);
+            _MonoUsedSize.Value = string.Format("{0:N2}", UnityEngine.Profiling.Profiler.GetMonoUsedSize() / _MBSize);
         }
 	}
 }
