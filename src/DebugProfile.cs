@@ -28,7 +28,7 @@ public class DebugProfile : MonoBehaviour
     int _GridIdx = 0;
 
 
-    Object[] _UIAtlass;
+    Object[] _UIAtlases;
     Object[] _UITextures;
     Object[] _GameObjects;
 
@@ -49,7 +49,7 @@ public class DebugProfile : MonoBehaviour
     List<Texture> _Materials = new List<Texture>();
     List<MeshDetails> _ActiveMeshDetails = new List<MeshDetails>();
 
-    bool bButton = false;
+    bool _ListsFilled = false;
     /// <summary>
     /// This is an IMGUI call, so it runs on every GUI event. The total is reset first so each pass
     /// sums only the list built during that pass.
@@ -63,7 +63,7 @@ public class DebugProfile : MonoBehaviour
             case (int)ResourcesType.UIAtlas:
                 // This tab rescans atlases itself on every call, so its list does not depend on
                 // the refresh in Update. Atlases without a texture are left out, as in the labels.
-                _UIAtlass = Array.FindAll(Resources.FindObjectsOfTypeAll(typeof(UIAtlas)), a => (a as UIAtlas).texture != null);
+                _UIAtlases = Array.FindAll(Resources.FindObjectsOfTypeAll(typeof(UIAtlas)), a => (a as UIAtlas).texture != null);
                 List<string> atlases = AtlasList();
 
                 GUI.Label(new Rect(20, 130, 200, 45), "TotalUseMemorySize:" + _TotalMemorySize.ToString() + "M");
@@ -99,10 +99,10 @@ public class DebugProfile : MonoBehaviour
             case (int)ResourcesType.Material:
                 // MaterialList also rebuilds _Materials, and ShowMaterialTexture indexes into it
                 // with the same grid index.
-                List<string> GameObject = MaterialList();
+                List<string> materials = MaterialList();
 
                 GUI.Label(new Rect(20, 130, 200, 45), "TotalUseMemorySize:" + _TotalMemorySize.ToString() + "M");
-                _GridIdx = GUI.SelectionGrid(new Rect(20, 170, 1500, 180), _GridIdx, GameObject.ToArray(), 6);
+                _GridIdx = GUI.SelectionGrid(new Rect(20, 170, 1500, 180), _GridIdx, materials.ToArray(), 6);
                 ShowMaterialTexture(_GridIdx);
                 break;
             default:
@@ -113,12 +113,12 @@ public class DebugProfile : MonoBehaviour
     /// <summary>
     /// Builds one label per atlas that has a texture, and adds each size in megabytes to the
     /// running total. Atlases without a texture are skipped; the UIAtlas tab leaves them out of
-    /// _UIAtlass too, so grid indices stay in line with it.
+    /// _UIAtlases too, so grid indices stay in line with it.
     /// </summary>
     List<string> AtlasList()
     {
         List<string> list = new List<string>();
-        foreach(Object item in _UIAtlass)
+        foreach(Object item in _UIAtlases)
         {
             if(item == null)
             {
@@ -197,7 +197,7 @@ public class DebugProfile : MonoBehaviour
              }
 
              int meshsize = 0;
-             int skinnemeshsize = 0;
+             int skinnedMeshSize = 0;
              foreach(MeshFilter mesh in node.FoundInMeshFilters)
              {
                 if(mesh == null)
@@ -206,18 +206,18 @@ public class DebugProfile : MonoBehaviour
                 }
                 meshsize = UnityEngine.Profiling.Profiler.GetRuntimeMemorySize(mesh.sharedMesh);
              }
-             foreach(SkinnedMeshRenderer skinnemesh  in node.FoundInSkinnedMeshRenderer)
+             foreach(SkinnedMeshRenderer skinnedMesh  in node.FoundInSkinnedMeshRenderer)
              {
-                if(skinnemesh == null)
+                if(skinnedMesh == null)
                 {
                     continue;
                 }
-                skinnemeshsize = UnityEngine.Profiling.Profiler.GetRuntimeMemorySize(skinnemesh.sharedMesh);
+                skinnedMeshSize = UnityEngine.Profiling.Profiler.GetRuntimeMemorySize(skinnedMesh.sharedMesh);
              }
 
              // The filter's size is used when it is non-zero, otherwise the skinned size. For
              // example, 20480 bytes / 1024 = 20.0000K.
-             float size = (meshsize == 0 ? skinnemeshsize : meshsize) / 1024.0f;
+             float size = (meshsize == 0 ? skinnedMeshSize : meshsize) / 1024.0f;
 
              string text = string.Format("{0}\nvert: {1}\n{2:N4}K", node._Mesh.name, node._Mesh.vertexCount, size);
              list.Add(text);
@@ -250,17 +250,17 @@ public class DebugProfile : MonoBehaviour
                 {
                     continue;
                 }
-                Texture texrue = mesh.sharedMaterial.mainTexture;
+                Texture texture = mesh.sharedMaterial.mainTexture;
 
 
-                if (texrue == null)
+                if (texture == null)
                 {
                     continue;
                 }
 
-                _Materials.Add(texrue);         
-                float size = UnityEngine.Profiling.Profiler.GetRuntimeMemorySize(texrue) / _MBSize;
-                list.Add(string.Format("{0} {1:N2}M\n{2}x{3}", texrue.name, size, texrue.width, texrue.height));
+                _Materials.Add(texture);         
+                float size = UnityEngine.Profiling.Profiler.GetRuntimeMemorySize(texture) / _MBSize;
+                list.Add(string.Format("{0} {1:N2}M\n{2}x{3}", texture.name, size, texture.width, texture.height));
                 _TotalMemorySize += size ;
             }
         }
@@ -271,13 +271,13 @@ public class DebugProfile : MonoBehaviour
             {
                 continue;
             }
-            foreach (SkinnedMeshRenderer skinnemesh in node.FoundInSkinnedMeshRenderer)
+            foreach (SkinnedMeshRenderer skinnedMesh in node.FoundInSkinnedMeshRenderer)
             {
-                if(skinnemesh == null || skinnemesh.sharedMaterial == null)
+                if(skinnedMesh == null || skinnedMesh.sharedMaterial == null)
                 {
                     continue;
                 }
-                Texture texture = skinnemesh.sharedMaterial.mainTexture;
+                Texture texture = skinnedMesh.sharedMaterial.mainTexture;
 
                 if (texture == null)
                 {
@@ -366,9 +366,9 @@ public class DebugProfile : MonoBehaviour
 
     void ShowUIAtlas(int idx)
     {
-        if (idx < _UIAtlass.Length)
+        if (idx < _UIAtlases.Length)
         {
-            Texture mtex = (_UIAtlass[idx] as UIAtlas).texture;
+            Texture mtex = (_UIAtlases[idx] as UIAtlas).texture;
             if (mtex != null)
             {              
                 // The empty button sits under the preview and has the same rectangle. The preview
@@ -409,7 +409,7 @@ public class DebugProfile : MonoBehaviour
 
     void OnGUI()
     {
-        if (bButton && Singleton<ProfileToggle>.Instance.Toggle)
+        if (_ListsFilled && Singleton<ProfileToggle>.Instance.Toggle)
         {
             Toolbar();
         }
@@ -420,8 +420,8 @@ public class DebugProfile : MonoBehaviour
         // The refresh runs only while the profile toggle is on, and only every _Interval frames.
         if (Time.frameCount % _Interval == 0 && Singleton<ProfileToggle>.Instance.Toggle )
         {
-            bButton = true;
-            _UIAtlass = Resources.FindObjectsOfTypeAll(typeof(UIAtlas));
+            _ListsFilled = true;
+            _UIAtlases = Resources.FindObjectsOfTypeAll(typeof(UIAtlas));
             _UITextures = Resources.FindObjectsOfTypeAll(typeof(UITexture));
         }
     }
