@@ -32,133 +32,129 @@ public class UI_SelectEffect : MonoBehaviour
 			this.MakeBlack(this.TSSkin, i, GameSave.Skin);
 			this.MakeBlack(this.TSTrail, i, GameSave.Trail);
 		}
-		this.Renturn = base.transform.Find("Return").gameObject;
-		UIEventListener.Get(this.Renturn).onClick =  ReturnLobby;
-		this.function[0] = base.transform.Find("table").gameObject;
-		this.function[1] = base.transform.Find("ball").gameObject;
-		this.function[2] = base.transform.Find("trail").gameObject;
-		for (int j = 0; j < this.function.Length; j++)
+		this.ReturnButton = base.transform.Find("Return").gameObject;
+		UIEventListener.Get(this.ReturnButton).onClick =  ReturnLobby;
+		this.categories[0] = base.transform.Find("table").gameObject;
+		this.categories[1] = base.transform.Find("ball").gameObject;
+		this.categories[2] = base.transform.Find("trail").gameObject;
+		for (int j = 0; j < this.categories.Length; j++)
 		{
-			UIEventListener.Get(this.function[j]).onClick =  OnSelectModol;
+			UIEventListener.Get(this.categories[j]).onClick =  OnSelectCategory;
 			List<GameObject> list = new List<GameObject>();
 			// OnEnable runs every time the screen opens, so the dictionary and its lists are only
 			// filled when an entry is missing, to avoid duplicates.
-			if (!this.EffectList.ContainsKey(this.function[j]))
+			if (!this.EffectList.ContainsKey(this.categories[j]))
 			{
-				this.EffectList.Add(this.function[j], list);
+				this.EffectList.Add(this.categories[j], list);
 			}
-			for (int k = 0; k < this.function[j].transform.Find(this.function[j].name).transform.childCount; k++)
+			for (int k = 0; k < this.categories[j].transform.Find(this.categories[j].name).transform.childCount; k++)
 			{
-				GameObject gameObject = this.function[j].transform.Find(this.function[j].transform.name + "/" + k).gameObject;
-				if (!this.EffectList[this.function[j]].Contains(gameObject))
+				GameObject slot = this.categories[j].transform.Find(this.categories[j].transform.name + "/" + k).gameObject;
+				if (!this.EffectList[this.categories[j]].Contains(slot))
 				{
-					this.EffectList[this.function[j]].Add(gameObject);
+					this.EffectList[this.categories[j]].Add(slot);
 				}
-				List<int> list2 = new List<int>();
+				List<int> tableIds = new List<int>();
 				foreach (int item in GameSave.Table)
 				{
-					list2.Add(item);
+					tableIds.Add(item);
 				}
-				List<int> list3 = new List<int>();
-				foreach (int item2 in GameSave.Skin)
+				List<int> skinIds = new List<int>();
+				foreach (int item in GameSave.Skin)
 				{
-					list3.Add(item2);
+					skinIds.Add(item);
 				}
-				List<int> list4 = new List<int>();
-				foreach (int item3 in GameSave.Trail)
+				List<int> trailIds = new List<int>();
+				foreach (int item in GameSave.Trail)
 				{
-					list4.Add(item3);
+					trailIds.Add(item);
 				}
 				if (j == 0)
 				{
 					// The saved lists store k - 1 for slot k. For example, a saved 3 unlocks slot
 					// 4, and slots 0 and 1 need no entry.
-					if (list2.Contains(k - 1) || k <= 1)
+					if (tableIds.Contains(k - 1) || k <= 1)
 					{
-						UIEventListener.Get(this.EffectList [this.function [j]][k]).onClick =  OnSelectTableSkip;
+						UIEventListener.Get(this.EffectList [this.categories [j]][k]).onClick =  OnSelectTableSkin;
 					}
 					else
 					{
 						// Locked slots open the achievement notice instead of selecting.
-						UIEventListener.Get( this.EffectList [this.function [j]][k]).onClick =OpenUi_Achievement;
+						UIEventListener.Get( this.EffectList [this.categories [j]][k]).onClick =OpenUi_Achievement;
 					}
 				}
 				else if (j == 1)
 				{
-					if (list3.Contains(k - 1) || k <= 1)
+					if (skinIds.Contains(k - 1) || k <= 1)
 					{
-						UIEventListener.Get(this.EffectList[this.function[j]][k]).onClick =   OnSelectBallSkip;
+						UIEventListener.Get(this.EffectList[this.categories[j]][k]).onClick =   OnSelectBallSkin;
 					}
 					else
 					{
-						UIEventListener.Get(this.EffectList[this.function[j]][k]).onClick =  OpenUi_Achievement;
+						UIEventListener.Get(this.EffectList[this.categories[j]][k]).onClick =  OpenUi_Achievement;
 					}
 				}
-				else if (list4.Contains(k - 1) || k <= 1)
+				else if (trailIds.Contains(k - 1) || k <= 1)
 				{
-					UIEventListener.Get(this.EffectList[this.function[j]][k]).onClick =  OnSelectTrail;
+					UIEventListener.Get(this.EffectList[this.categories[j]][k]).onClick =  OnSelectTrail;
 				}
 				else
 				{
-					UIEventListener.Get(this.EffectList[this.function[j]][k]).onClick =  OpenUi_Achievement;
+					UIEventListener.Get(this.EffectList[this.categories[j]][k]).onClick =  OpenUi_Achievement;
 				}
 			}
 		}
 	}
 
 	/// <summary>
-	/// DH holds saved unlock values, which are shifted by one to match slot names. For example, DH
-	/// {2, 5} lights slots 3 and 6. JD's name picks the palette, and any other name leaves the
-	/// colours unchanged.
+	/// unlocked holds saved unlock values, which are shifted by one to match slot names. For example,
+	/// unlocked {2, 5} lights slots 3 and 6. The grid's name picks the palette, and any other name
+	/// leaves the colours unchanged.
 	/// </summary>
-	public void MakeBlack(Transform JD, int idex, int[] DH)
+	public void MakeBlack(Transform grid, int index, int[] unlocked)
 	{
 		List<int> list = new List<int>();
-		for (int i = 0; i < DH.Length; i++)
+		for (int i = 0; i < unlocked.Length; i++)
 		{
-			list.Add(DH[i] + 1);
+			list.Add(unlocked[i] + 1);
 		}
-		if (list.Contains(idex))
+		if (list.Contains(index))
 		{
-			Debug.Log(JD + "有的 东西");
-			string text = JD.name.ToString();
-			string text2 = text;
-			switch (text2)
+			Debug.Log(grid + "有的 东西");
+			switch (grid.name)
 			{
 			case "table":
-				Debug.Log("有的桌面" + idex);
-				JD.Find(idex.ToString()).GetComponent<UISprite>().color = new Color(0.9019608f, 0.5803922f, 0.078431375f, 1f);
-				JD.Find(idex.ToString() + "/" + idex).GetComponent<UISprite>().color = Color.white;
+				Debug.Log("有的桌面" + index);
+				grid.Find(index.ToString()).GetComponent<UISprite>().color = new Color(0.9019608f, 0.5803922f, 0.078431375f, 1f);
+				grid.Find(index.ToString() + "/" + index).GetComponent<UISprite>().color = Color.white;
 				break;
 			case "ball":
-				JD.Find(idex.ToString()).GetComponent<UISprite>().color = new Color(0.11764706f, 0.7490196f, 0.77254903f, 1f);
-				JD.Find(idex.ToString() + "/" + idex).GetComponent<UISprite>().color = Color.white;
+				grid.Find(index.ToString()).GetComponent<UISprite>().color = new Color(0.11764706f, 0.7490196f, 0.77254903f, 1f);
+				grid.Find(index.ToString() + "/" + index).GetComponent<UISprite>().color = Color.white;
 				break;
 			case "trail":
-				JD.Find(idex.ToString()).GetComponent<UISprite>().color = new Color(0.93333334f, 0.14117648f, 0.3647059f, 1f);
-				JD.Find(idex.ToString() + "/" + idex).GetComponent<UISprite>().color = Color.white;
+				grid.Find(index.ToString()).GetComponent<UISprite>().color = new Color(0.93333334f, 0.14117648f, 0.3647059f, 1f);
+				grid.Find(index.ToString() + "/" + index).GetComponent<UISprite>().color = Color.white;
 				break;
 			}
 		}
 		else
 		{
-			Debug.Log(JD  + "没有的 东西");
-			string text3 = JD.name.ToString();
-			string text4 = text3;
-			switch (text4)
+			Debug.Log(grid  + "没有的 东西");
+			switch (grid.name)
 			{
 			case "table":
-				Debug.Log("没有的桌面" + idex);
-				JD.Find(idex.ToString()).GetComponent<UISprite>().color = new Color(0.5137255f, 0.5137255f, 0.5137255f, 1f);
-				JD.Find(idex.ToString() + "/" + idex).GetComponent<UISprite>().color = new Color(0.33333334f, 0.33333334f, 0.33333334f, 1f);
+				Debug.Log("没有的桌面" + index);
+				grid.Find(index.ToString()).GetComponent<UISprite>().color = new Color(0.5137255f, 0.5137255f, 0.5137255f, 1f);
+				grid.Find(index.ToString() + "/" + index).GetComponent<UISprite>().color = new Color(0.33333334f, 0.33333334f, 0.33333334f, 1f);
 				break;
 			case "ball":
-				JD.Find(idex.ToString()).GetComponent<UISprite>().color = new Color(0.5137255f, 0.5137255f, 0.5137255f, 1f);
-				JD.Find(idex.ToString() + "/" + idex).GetComponent<UISprite>().color = new Color(0.39607844f, 0.39607844f, 0.39607844f, 1f);
+				grid.Find(index.ToString()).GetComponent<UISprite>().color = new Color(0.5137255f, 0.5137255f, 0.5137255f, 1f);
+				grid.Find(index.ToString() + "/" + index).GetComponent<UISprite>().color = new Color(0.39607844f, 0.39607844f, 0.39607844f, 1f);
 				break;
 			case "trail":
-				JD.Find(idex.ToString()).GetComponent<UISprite>().color = new Color(0.5137255f, 0.5137255f, 0.5137255f, 1f);
-				JD.Find(idex.ToString() + "/" + idex).GetComponent<UISprite>().color = new Color(0.23137255f, 0.23137255f, 0.23137255f, 1f);
+				grid.Find(index.ToString()).GetComponent<UISprite>().color = new Color(0.5137255f, 0.5137255f, 0.5137255f, 1f);
+				grid.Find(index.ToString() + "/" + index).GetComponent<UISprite>().color = new Color(0.23137255f, 0.23137255f, 0.23137255f, 1f);
 				break;
 			}
 		}
@@ -166,15 +162,15 @@ public class UI_SelectEffect : MonoBehaviour
 
 	/// <summary>
 	/// The slot name minus 2 indexes the reward table of the current category, so slot 2 maps to
-	/// reward 0. This relies on OnSelectModol having set the type first.
+	/// reward 0. This relies on OnSelectCategory having set the type first.
 	/// </summary>
 	private void OpenUi_Achievement(GameObject go)
 	{
-		GameObject gameObject =
+		GameObject notice =
 		 UIMgr.Instance().OpenUi("UI_Achievement").gameObject;
 		AchievementManager.Config.Reward reward = AchievementManager.Instance().RewardTable[GameSave.Instance.type][int.Parse(go.name) - 2];
-		gameObject.transform.Find("BG/Skin").GetComponent<UISprite>().spriteName = reward.value;
-		gameObject.transform.Find("BG/Tips").GetComponent<UILabel>().text = reward.tips;
+		notice.transform.Find("BG/Skin").GetComponent<UISprite>().spriteName = reward.value;
+		notice.transform.Find("BG/Tips").GetComponent<UILabel>().text = reward.tips;
 	}
 
 	private void ReturnLobby(GameObject go)
@@ -187,7 +183,7 @@ public class UI_SelectEffect : MonoBehaviour
 	/// The tapped category gets its bright colour and its item grid. The other two are hidden and
 	/// dimmed.
 	/// </summary>
-	private void OnSelectModol(GameObject go)
+	private void OnSelectCategory(GameObject go)
 	{
 		Color color = default(Color);
 		go.transform.Find(go.name).gameObject.SetActive(true);
@@ -207,12 +203,12 @@ public class UI_SelectEffect : MonoBehaviour
 			break;
 		}
 		go.GetComponent<UISprite>().color = color;
-		foreach (GameObject gameObject in this.function)
+		foreach (GameObject category in this.categories)
 		{
-			if (go != gameObject)
+			if (go != category)
 			{
-				gameObject.transform.Find(gameObject.name).gameObject.SetActive(false);
-				switch (gameObject.name)
+				category.transform.Find(category.name).gameObject.SetActive(false);
+				switch (category.name)
 				{
 				case "ball":
 					color = new Color(0.03529412f, 0.23137255f, 0.23529412f, 1f);
@@ -224,8 +220,7 @@ public class UI_SelectEffect : MonoBehaviour
 					color = new Color(0.27058825f, 0.19607843f, 0.02745098f, 1f);
 					break;
 				}
-				gameObject.GetComponent<UISprite>().color = color;
-				gameObject.GetComponent<UISprite>().color = color;
+				category.GetComponent<UISprite>().color = color;
 			}
 		}
 	}
@@ -248,7 +243,7 @@ public class UI_SelectEffect : MonoBehaviour
 		return list[index];
 	}
 
-	private void OnSelectBallSkip(GameObject go)
+	private void OnSelectBallSkin(GameObject go)
 	{
 		// Slot 0 acts as "random": it picks among unlocked skins plus the default 1. Any other
 		// slot selects that index directly.
@@ -271,7 +266,7 @@ public class UI_SelectEffect : MonoBehaviour
 		}
 	}
 
-	private void OnSelectTableSkip(GameObject go)
+	private void OnSelectTableSkin(GameObject go)
 	{
 		if (int.Parse(go.name) > 0)
 		{
@@ -350,9 +345,9 @@ public class UI_SelectEffect : MonoBehaviour
 
 	private Transform TSTrail;
 
-	private GameObject Renturn;
+	private GameObject ReturnButton;
 
-	private GameObject[] function = new GameObject[3];
+	private GameObject[] categories = new GameObject[3];
 
 	private Dictionary<GameObject, List<GameObject>> EffectList = new Dictionary<GameObject, List<GameObject>>();
 }
