@@ -11,7 +11,7 @@ public class ApplicationMain : MonoBehaviour
         GameCenterManager.Instance.SetGameCenterInitCallBack(GameCenterSignBack);
     }
 
-    private void GameCenterSignBack(bool isbool)
+    private void GameCenterSignBack(bool success)
     {
     }
 

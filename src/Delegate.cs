@@ -17,11 +17,11 @@ public delegate void AchievementLoad ();
 /// <summary>
 /// Reports the outcome of a score upload; true means the upload succeeded.
 /// </summary>
-public delegate void UploadLeaderboard(bool isbool);
+public delegate void UploadLeaderboard(bool success);
 
-public delegate void UploadAchievement(bool isbool);
+public delegate void UploadAchievement(bool success);
 
-public delegate void GameCenterSign(bool isbool);
+public delegate void GameCenterSign(bool success);
 
 public delegate void AndroidSDKGameEvent ();
 /// <summary>

@@ -21,7 +21,7 @@ public class GameCenterManager
     private long localScore;
     private long maxScore;
     private int rank;
-    private ILeaderboard obj;
+    private ILeaderboard leaderboard;
     public static GameCenterManager Instance
     {
 
@@ -102,9 +102,9 @@ public class GameCenterManager
                 InitCallback = null;
             }
             // After login, the leaderboard is loaded to fill in rank, local score and top score.
-            obj = Social.CreateLeaderboard();
-            obj.id = LeaderboardId;
-            obj.LoadScores(HandLoadleLeaderboard);
+            leaderboard = Social.CreateLeaderboard();
+            leaderboard.id = LeaderboardId;
+            leaderboard.LoadScores(HandleLeaderboardLoaded);
 
         }
         else
@@ -121,14 +121,14 @@ public class GameCenterManager
     /// Takes the best score from scores[0], which assumes the loaded list is sorted best-first; an
     /// empty list leaves it unchanged.
     /// </summary>
-    public void HandLoadleLeaderboard(bool isbool)
+    public void HandleLeaderboardLoaded(bool success)
     {
-        if (isbool == true)
+        if (success == true)
         {
-            rank = obj.localUserScore.rank;   
-            localScore = obj.localUserScore.value;   
-            if (obj.scores.Length > 0)
-                maxScore = obj.scores[0].value; 
+            rank = leaderboard.localUserScore.rank;   
+            localScore = leaderboard.localUserScore.value;   
+            if (leaderboard.scores.Length > 0)
+                maxScore = leaderboard.scores[0].value; 
         }
       
     }
@@ -180,9 +180,9 @@ public class GameCenterManager
         {
             uploadScoreCallback(true);
 
-            obj = Social.CreateLeaderboard();
-            obj.id = LeaderboardId;
-            obj.LoadScores(HandLoadleLeaderboard);
+            leaderboard = Social.CreateLeaderboard();
+            leaderboard.id = LeaderboardId;
+            leaderboard.LoadScores(HandleLeaderboardLoaded);
         }
         else
         {

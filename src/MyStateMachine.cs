@@ -136,7 +136,7 @@ public class StateGame : AAppState
     {
         subMachine.Update();
     }
-    void UploadScoreBack(bool isbool)
+    void UploadScoreBack(bool success)
     {
 
 

@@ -37,10 +37,10 @@ public class UIGameResult : UIBase
         }
     }
 
-	private void ShowVideoCallBack(bool obj)
+	private void ShowVideoCallBack(bool success)
 	{
-		Debug.Log("ShowVideoCallBack()" + obj);
-		if (obj)
+		Debug.Log("ShowVideoCallBack()" + success);
+		if (success)
 		{
 			this.ADVideoFiniShed();
 		}

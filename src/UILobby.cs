@@ -62,9 +62,9 @@ public class UILobby : UIBase
 		this.Share.SetActive(false);
 	}
 
-	private void RateSuccessBack(bool obj)
+	private void RateSuccessBack(bool success)
 	{
-		if (obj)
+		if (success)
 		{
 			Debug.Log("评价成功");
 		}
