@@ -1,9 +1,8 @@
-using System;
 using UnityEngine;
 
 public class UIGame : UIBase
 {
-	private void UpdatePlayerDate(int value)
+	private void UpdatePlayerData(int value)
 	{
 		this.Score.GetComponent<UILabel>().text = value.ToString();
 		this.BestScore.GetComponent<UILabel>().text = GameSave.Best.ToString();
@@ -45,8 +44,8 @@ public class UIGame : UIBase
 	/// </summary>
 	internal void SetOnPause(GameEvent restart)
 	{
-		this.pause.SetGoNext((GameEvent)Delegate.Combine(restart, new GameEvent(this.OnRestart)));
-		this.pause.SetGoBack(new GameEvent(this.OffPause));
+		this.pause.SetGoNext(restart + this.OnRestart);
+		this.pause.SetGoBack(this.OffPause);
 	}
 
 	internal void CleanOnPause()
@@ -61,7 +60,7 @@ public class UIGame : UIBase
 		this.ui_BallAward.Init();
 		// Assignment, not +=, so calling this again replaces any earlier score listener rather
 		// than stacking it.
-		GameRule.Instance.onScoreChange = new GameEvent<int>(this.UpdatePlayerDate);
+		GameRule.Instance.onScoreChange = this.UpdatePlayerData;
 		this.Score.GetComponent<UILabel>().text = GameSave.Score.ToString();
 		this.BestScore.GetComponent<UILabel>().text = GameSave.Best.ToString();
 		base.transform.Find("Tips/LabelCN").GetComponent<UILabel>().text = "融合" + GameDefine.boom_Num.ToString() + "个同色球得分!";

@@ -28,7 +28,7 @@ public class UIGameResult : UIBase
             AndroidSDK.Instance.ShowToast("点击广告方可复活！");
             // Time is frozen while the ad shows. ShowVideoCallBack leaves time frozen.
             Time.timeScale = 0f;
-            AndroidSDK.Instance.CAll_ShowInterstitialAdByCallBack(new AndroidSDKGameEvent<bool>(this.ShowVideoCallBack));
+            AndroidSDK.Instance.CAll_ShowInterstitialAdByCallBack(this.ShowVideoCallBack);
         }
         else
         {
@@ -42,7 +42,7 @@ public class UIGameResult : UIBase
 		Debug.Log("ShowVideoCallBack()" + success);
 		if (success)
 		{
-			this.ADVideoFiniShed();
+			this.ADVideoFinished();
 		}
 		else
 		{
@@ -53,9 +53,9 @@ public class UIGameResult : UIBase
 	/// <summary>
 	/// Back is the revive path and also fires at most once.
 	/// </summary>
-	public void ADVideoFiniShed()
+	public void ADVideoFinished()
 	{
-		Debug.Log("ADVideoFiniShed");
+		Debug.Log("ADVideoFinished");
 		if (this.onGoBack != null)
 		{
 			this.onGoBack();
@@ -82,8 +82,7 @@ public class UIGameResult : UIBase
 	{
 		if (base.transform.Find("Again/FillAmount").GetComponent<UISprite>().fillAmount < 1f)
 		{
-			UISprite component = base.transform.Find("Again/FillAmount").GetComponent<UISprite>();
-			component.fillAmount += Time.deltaTime / 6f;
+			base.transform.Find("Again/FillAmount").GetComponent<UISprite>().fillAmount += Time.deltaTime / 6f;
 		}
 		else
 		{

@@ -75,7 +75,7 @@ public class UILobby : UIBase
 		}
 	}
 
-	public void InitPlayerDate()
+	public void InitPlayerData()
 	{
 		this.Shake.transform.Find("On").gameObject.SetActive(GameSave.Shake);
 		this.Shake.transform.Find("Off").gameObject.SetActive(!GameSave.Shake);
@@ -154,7 +154,7 @@ public class UILobby : UIBase
 	/// </summary>
 	public override void Init()
 	{
-		this.InitPlayerDate();
+		this.InitPlayerData();
 		GameSave.Score = 0;
         AndroidSDK.Instance.CAll_DestroyBannerAd();
     }

@@ -9,7 +9,6 @@ public class UI_Tips : UIBase
 	{
 		this.NewTips = base.transform.Find("BG/NewTips").gameObject;
 		this.Yes = base.transform.Find("BG/Button").gameObject;
-		string text = string.Empty;
 		if (LocalizationManager.Language == "Chinese")
 		{
 			this.Yes.GetComponentInChildren<UILabel>().text = "太棒了";
@@ -20,20 +19,19 @@ public class UI_Tips : UIBase
 			this.Yes.GetComponentInChildren<UILabel>().text = "Awesome";
 			this.NewTips.GetComponent<UILabel>().text = "New Unlock";
 		}
-		text = AchievementManager.Instance().Reward[0].tips;
 		base.transform.Find("BG/Skin").GetComponent<UISprite>().spriteName = AchievementManager.Instance().Reward[0].value;
 		Debug.Log(AchievementManager.Instance().Reward[0].value + AchievementManager.Instance().Reward[0].type);
-		base.transform.Find("BG/Tips").GetComponent<UILabel>().text = text;
+		base.transform.Find("BG/Tips").GetComponent<UILabel>().text = AchievementManager.Instance().Reward[0].tips;
 		Debug.Log(AchievementManager.Instance().Reward[0].value);
 		// The Yes button is only wired once the opening scale tween finishes, so an early tap does
 		// nothing.
-		EventDelegate.Add(base.transform.Find("BG").GetComponent<TweenScale>().onFinished, new EventDelegate.Callback(this.OnTweenSCaleFiniShed2), true);
+		EventDelegate.Add(base.transform.Find("BG").GetComponent<TweenScale>().onFinished, this.OnOpenTweenFinished, true);
 		base.transform.Find("BG").GetComponent<TweenScale>().tweenFactor = 0f;
 		base.transform.Find("BG").GetComponent<TweenScale>().Sample(0f, false);
 		base.transform.Find("BG").GetComponent<TweenScale>().PlayForward();
 	}
 
-	private void OnTweenSCaleFiniShed2()
+	private void OnOpenTweenFinished()
 	{
 		UIEventListener.Get(this.Yes).onClick =  OnCloseME;
 	}
@@ -50,7 +48,7 @@ public class UI_Tips : UIBase
 		// reward in the queue.
 		AchievementManager.Instance().Reward.RemoveAt(0);
 		AchievementManager.Instance().openUi = true;
-		EventDelegate.Add(base.transform.Find("BG").GetComponent<TweenScale>().onFinished, new EventDelegate.Callback(this.OnTweenSCaleFiniShed), true);
+		EventDelegate.Add(base.transform.Find("BG").GetComponent<TweenScale>().onFinished, this.OnCloseTweenFinished, true);
 		base.transform.Find("BG").GetComponent<TweenScale>().PlayReverse();
 	}
 
@@ -58,7 +56,7 @@ public class UI_Tips : UIBase
 	/// The screen is hidden after the reverse tween, and then the achievement manager is asked to
 	/// show any further notice.
 	/// </summary>
-	private void OnTweenSCaleFiniShed()
+	private void OnCloseTweenFinished()
 	{
 		base.transform.gameObject.SetActive(false);
 		AchievementManager.Instance().OpenUiAchievement();
