@@ -445,11 +445,12 @@ public class GameState_Reborn : AGameState
     }
 
     /// <summary>
-    /// A revive adds 5 balls to the launcher and counts the revive before play resumes.
+    /// A revive adds GameDefine.Reborn_Ball_Num (5) balls to the launcher and counts the revive
+    /// before play resumes.
     /// </summary>
     public override void InitState()
     {
-        BallLauncher.Instance.AddClip(GameRule.Instance.GetBalls(5).ToArray(),BallLauncher.Instance.transform.position);
+        BallLauncher.Instance.AddClip(GameRule.Instance.GetBalls(GameDefine.Reborn_Ball_Num).ToArray(),BallLauncher.Instance.transform.position);
         GameSave.Reborn++;
         myStateMachine.ChangeState(this);
     }
@@ -520,7 +521,7 @@ public class GameEndState
 public class StateMachine
 {
     public IState nowState = null;
-    public IState laseState = null;
+    public IState lastState = null;
     public StateMachine()
     {
 
@@ -539,17 +540,17 @@ public class StateMachine
         if (fromState == nowState)
         {
             // A null NextState leaves the machine where it is.
-            IState While = nowState.NextState;
-            if (While != null)
+            IState next = nowState.NextState;
+            if (next != null)
             {
                 if (nowState != null)
                 {
                     nowState.ExitState();  //执行退出当前方法
                 }
 
-                laseState = nowState;
-                nowState = While;
-                nowState.StartState(laseState, this);
+                lastState = nowState;
+                nowState = next;
+                nowState.StartState(lastState, this);
             }
         }
     }
@@ -565,7 +566,7 @@ public class StateMachine
             Debug.Log(this + ":nowState为空");
         }
     }
-    public IState GetNowStart(GameObject gameObject)
+    public IState GetNowState(GameObject gameObject)
     {
         return nowState;
     }
