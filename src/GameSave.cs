@@ -137,15 +137,15 @@ public class GameSave
         {
             // A missing key reads as 1, so vibration is on by default; any stored value other than
             // 1 means off.
-            int tem = 1;
+            int stored = 1;
             if (PlayerPrefs.HasKey("Shake"))
             {
 
-                tem = PlayerPrefs.GetInt("Shake");
-                Debug.Log(tem);
+                stored = PlayerPrefs.GetInt("Shake");
+                Debug.Log(stored);
             }
 
-            if (tem == 1)
+            if (stored == 1)
             {
                 Instance.shake = true;
                 return Instance.shake;
@@ -163,16 +163,16 @@ public class GameSave
 
                 Instance.shake = value;
 
-                int tem;
+                int stored;
                 if (Instance.shake)
                 {
-                    tem = 1;
+                    stored = 1;
                 }
                 else
                 {
-                    tem = 0;
+                    stored = 0;
                 }
-                PlayerPrefs.SetInt("Shake", tem);
+                PlayerPrefs.SetInt("Shake", stored);
 
                 PlayerPrefs.Save();
 
@@ -416,22 +416,22 @@ public class GameSave
     {
         get
         {
-            string tem = string.Empty;
+            string stored = string.Empty;
             if (PlayerPrefs.HasKey("trail"))
             {
-                tem = PlayerPrefs.GetString("trail");
+                stored = PlayerPrefs.GetString("trail");
             }
 
-            string[] arr = tem.Split('|');
-            var soman = new System.Collections.Generic.List<int>();
-            foreach (string obj in arr)
+            string[] arr = stored.Split('|');
+            var ids = new System.Collections.Generic.List<int>();
+            foreach (string piece in arr)
             {
                 // Skips the empty piece left by the leading '|'. A missing or empty key therefore
                 // yields an empty array.
-                if (obj.Length != 0)
-                    soman.Add(int.Parse(obj));
+                if (piece.Length != 0)
+                    ids.Add(int.Parse(piece));
             }
-            return soman.ToArray();
+            return ids.ToArray();
         }
 
         // Merges rather than replaces: ids not already stored are appended, and none are removed.
@@ -440,23 +440,23 @@ public class GameSave
         {
             // GetString returns an empty string for a missing key, so the first stored id becomes
             // "|id".
-            string tem = PlayerPrefs.GetString("trail");
+            string stored = PlayerPrefs.GetString("trail");
             for (int i = 0; i < value.Length; i++)
             {
-                var soman = new System.Collections.Generic.List<int>();
-                foreach (int obj in Trail)
+                var ids = new System.Collections.Generic.List<int>();
+                foreach (int id in Trail)
                 {
-                    soman.Add(obj);
+                    ids.Add(id);
                 }
-                if (!soman.Contains(value[i]))
+                if (!ids.Contains(value[i]))
                 {
                     Debug.Log(value.Length);
-                    tem += '|';
-                    tem += value[i];
+                    stored += '|';
+                    stored += value[i];
                 }
             }
 
-            PlayerPrefs.SetString("trail", tem);
+            PlayerPrefs.SetString("trail", stored);
 
             PlayerPrefs.Save();
         }
@@ -470,42 +470,42 @@ public class GameSave
     {
         get
         {
-            string tem = string.Empty;
+            string stored = string.Empty;
             if (PlayerPrefs.HasKey("skin"))
             {
-                tem = PlayerPrefs.GetString("skin");
+                stored = PlayerPrefs.GetString("skin");
             }
 
-            string[] arr = tem.Split('|');
-            var soman = new System.Collections.Generic.List<int>();
-            foreach (string obj in arr)
+            string[] arr = stored.Split('|');
+            var ids = new System.Collections.Generic.List<int>();
+            foreach (string piece in arr)
             {
-                if (obj.Length != 0)
-                    soman.Add(int.Parse(obj));
+                if (piece.Length != 0)
+                    ids.Add(int.Parse(piece));
             }
-            return soman.ToArray();
+            return ids.ToArray();
         }
 
         set
         {
-            string tem = PlayerPrefs.GetString("skin");
+            string stored = PlayerPrefs.GetString("skin");
             for (int i = 0; i < value.Length; i++)
             {
-                var soman = new System.Collections.Generic.List<int>();
-                foreach (int obj in Skin)
+                var ids = new System.Collections.Generic.List<int>();
+                foreach (int id in Skin)
                 {
-                    soman.Add(obj);
+                    ids.Add(id);
                 }
 
-                if (!soman.Contains(value[i]))
+                if (!ids.Contains(value[i]))
                 {
                     Debug.Log(value.Length);
-                    tem += '|';
-                    tem += value[i];
+                    stored += '|';
+                    stored += value[i];
                 }
             }
 
-            PlayerPrefs.SetString("skin", tem);
+            PlayerPrefs.SetString("skin", stored);
 
             PlayerPrefs.Save();
         }
@@ -518,43 +518,43 @@ public class GameSave
     {
         get
         {
-            string tem = string.Empty;
+            string stored = string.Empty;
             if (PlayerPrefs.HasKey("table"))
             {
-                tem = PlayerPrefs.GetString("table");
+                stored = PlayerPrefs.GetString("table");
             }
 
-            string[] arr = tem.Split('|');
-            var soman = new System.Collections.Generic.List<int>();
-            foreach (string obj in arr)
+            string[] arr = stored.Split('|');
+            var ids = new System.Collections.Generic.List<int>();
+            foreach (string piece in arr)
             {
-                if (obj.Length != 0)
-                    soman.Add(int.Parse(obj));
+                if (piece.Length != 0)
+                    ids.Add(int.Parse(piece));
             }
-            return soman.ToArray();
+            return ids.ToArray();
         }
 
         set
         {
-            string tem = PlayerPrefs.GetString("table");
-            Debug.Log(tem);
+            string stored = PlayerPrefs.GetString("table");
+            Debug.Log(stored);
             for (int i = 0; i < value.Length; i++)
             {
-                var soman = new System.Collections.Generic.List<int>();
-                foreach (int obj in Table)
+                var ids = new System.Collections.Generic.List<int>();
+                foreach (int id in Table)
                 {
-                    soman.Add(obj);
+                    ids.Add(id);
                 }
 
-                if (!soman.Contains(value[i]))
+                if (!ids.Contains(value[i]))
                 {
                     Debug.Log(value.Length);
-                    tem += '|';
-                    tem += value[i];
+                    stored += '|';
+                    stored += value[i];
                 }
             }
-            Debug.Log(tem);
-            PlayerPrefs.SetString("table", tem);
+            Debug.Log(stored);
+            PlayerPrefs.SetString("table", stored);
 
             PlayerPrefs.Save();
         }
@@ -571,42 +571,42 @@ public class GameSave
         // Unlocked achievement ids, in the same '|' format with the add-only setter used by Trail.
         get
         {
-            string tem = string.Empty;
+            string stored = string.Empty;
             if (PlayerPrefs.HasKey("achievement"))
             {
-                tem = PlayerPrefs.GetString("achievement");
+                stored = PlayerPrefs.GetString("achievement");
             }
 
-            string[] arr = tem.Split('|');
-            var soman = new System.Collections.Generic.List<int>();
-            foreach (string obj in arr)
+            string[] arr = stored.Split('|');
+            var ids = new System.Collections.Generic.List<int>();
+            foreach (string piece in arr)
             {
-                if (obj.Length != 0)
-                    soman.Add(int.Parse(obj));
+                if (piece.Length != 0)
+                    ids.Add(int.Parse(piece));
             }
-            return soman.ToArray();
+            return ids.ToArray();
         }
 
         set
         {
-            string tem = PlayerPrefs.GetString("achievement");
+            string stored = PlayerPrefs.GetString("achievement");
             for (int i = 0; i < value.Length; i++)
             {
-                var soman = new System.Collections.Generic.List<int>();
-                foreach (int obj in Achievement)
+                var ids = new System.Collections.Generic.List<int>();
+                foreach (int id in Achievement)
                 {
-                    soman.Add(obj);
+                    ids.Add(id);
                 }
 
-                if (!soman.Contains(value[i]))
+                if (!ids.Contains(value[i]))
                 {
                     Debug.Log(value.Length);
-                    tem += '|';
-                    tem += value[i];
+                    stored += '|';
+                    stored += value[i];
                 }
             }
 
-            PlayerPrefs.SetString("achievement", tem);
+            PlayerPrefs.SetString("achievement", stored);
 
             PlayerPrefs.Save();
         }
