@@ -32,83 +32,83 @@ public class AchievementManager
        
         // The config text is a list of records separated by '&', each record a comma-separated
         // row; empty pieces are dropped, so a trailing '&' adds no record.
-        string[] Configs = text.Split(new char[] { '&' }, StringSplitOptions.RemoveEmptyEntries);               //读取存储Config 对象的数组
-        for (int k = 0; k < Configs.Length; k++)//每一个为一行数据
+        string[] records = text.Split(new char[] { '&' }, StringSplitOptions.RemoveEmptyEntries);               //读取存储Config 对象的数组
+        for (int k = 0; k < records.Length; k++)//每一个为一行数据
         {
             Config con = new Config();
-            string[] NumberArray = Configs[k].Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
+            string[] columns = records[k].Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
             
             // Columns are fixed by position: 0 achievement type name, 1 ID, 2 threshold, 3 tips, 4
             // reward type, 5 reward ID, 6 reward value; a short row throws here.
-            con.Type = NumberArray[0];
-            con.ID = int.Parse(NumberArray[1]);
-            con.value = int.Parse(NumberArray[2]);
+            con.Type = columns[0];
+            con.ID = int.Parse(columns[1]);
+            con.value = int.Parse(columns[2]);
             
             // Column 3 holds the English tip first and the Chinese tip second, split by ';'.
-            string[] RewardContent = NumberArray[3].Split(new char[] { ';' }, StringSplitOptions.RemoveEmptyEntries);
+            string[] tips = columns[3].Split(new char[] { ';' }, StringSplitOptions.RemoveEmptyEntries);
             if (LocalizationManager.Language == "Chinese")
             {
-                con.rewards.tips = RewardContent[1];
+                con.rewards.tips = tips[1];
             }
            else
             {
-                con.rewards.tips = RewardContent[0];
+                con.rewards.tips = tips[0];
             }
             
             
             
-            con.rewards.type = NumberArray[4];
-            con.rewards.RewardId = int.Parse(NumberArray[5]);
-            con.rewards.value = NumberArray[6];
+            con.rewards.type = columns[4];
+            con.rewards.RewardId = int.Parse(columns[5]);
+            con.rewards.value = columns[6];
 
             // The reward type is found by matching enum names, starting at type.trail and scanning
-            // the next two values; if nothing matches, the loop leaves rewardt one past that range
-            // and the reward is filed under that key.
-            type rewardt = type.trail;
-            for (; rewardt < type.trail + 3; rewardt++)
+            // the next two values; if nothing matches, the loop leaves rewardType one past that
+            // range and the reward is filed under that key.
+            type rewardType = type.trail;
+            for (; rewardType < type.trail + 3; rewardType++)
             {
-                if (rewardt.ToString() == con.rewards.type)
+                if (rewardType.ToString() == con.rewards.type)
                 {
                     break;
                 }
             }
-            if (RewardTable.ContainsKey(rewardt) == false)
+            if (RewardTable.ContainsKey(rewardType) == false)
             {
                 List<Config.Reward> newlist = new List<Config.Reward>()
                 {
                     con.rewards
                  };
-                RewardTable.Add(rewardt,newlist);
+                RewardTable.Add(rewardType,newlist);
 
             }
             else
             {
-                RewardTable[rewardt].Add(con.rewards);
+                RewardTable[rewardType].Add(con.rewards);
             }
             // The same name scan runs over eight AchievementType values starting at TotalScore; an
             // unknown name ends up one past the last value scanned.
-            AchievementType at = AchievementType.TotalScore;
-            for (; at < AchievementType.TotalScore + 8; at++)
+            AchievementType achievementType = AchievementType.TotalScore;
+            for (; achievementType < AchievementType.TotalScore + 8; achievementType++)
             {
-                if (at.ToString() == con.Type)
+                if (achievementType.ToString() == con.Type)
                 {
                     break;
                 }
             }
 
-            if(table.ContainsKey(at)==false)
+            if(table.ContainsKey(achievementType)==false)
             {
                 List<Config> newlist = new List<Config>()
                 {
                     con
                   };
-                table.Add(at,newlist);
+                table.Add(achievementType,newlist);
 
 
             }
             else
             {
-                table[at].Add(con);
+                table[achievementType].Add(con);
             }
         }
     }
@@ -118,11 +118,11 @@ public class AchievementManager
     /// Grants every config of this type whose threshold is at or below value; throws if the type
     /// has no configs loaded.
     /// </summary>
-    public void SetAchiement(AchievementType type,int value)
+    public void SetAchievement(AchievementType type,int value)
     {
-        List<int> Sid = new List<int>();
-        List<int> Tid = new List<int>();
-        List<int> Rid = new List<int>();
+        List<int> skinIds = new List<int>();
+        List<int> tableIds = new List<int>();
+        List<int> trailIds = new List<int>();
 
     
         foreach (Config con in table[type])
@@ -130,57 +130,55 @@ public class AchievementManager
 
             // A fresh copy of the saved achievement IDs is taken on every pass, so later checks
             // see what earlier passes in this loop wrote back.
-            List<int> achivement = new List<int>();
+            List<int> achievements = new List<int>();
             foreach(int i in GameSave.Achievement)
             {
-                achivement.Add(i);
+                achievements.Add(i);
             }
 
             if (value >= con.value)
             {
-                if (!achivement.Contains(con.ID))
+                if (!achievements.Contains(con.ID))
                 {
 					Debug.Log("打开获得成就");
                     Debug.Log(con.ID);
-                    List<int> l=new List<int>();
-                    l.Add(con.ID);
                     // The save is overwritten with only this one ID.
-                    GameSave.Achievement = l.ToArray();
+                    GameSave.Achievement = new int[] { con.ID };
                     switch (con.rewards.type)
                     {
                         case "ball":
                             {
-                                // Sid, Tid and Rid live only for this call, so they stop duplicate
-                                // grants within a single call and nothing more.
-                                if (!Sid.Contains(con.rewards.RewardId))
+                                // skinIds, tableIds and trailIds live only for this call, so they
+                                // stop duplicate grants within a single call and nothing more.
+                                if (!skinIds.Contains(con.rewards.RewardId))
                                 {
-                                    Sid.Add(con.rewards.RewardId);
+                                    skinIds.Add(con.rewards.RewardId);
                                     Reward.Add(con.rewards);
                                     Debug.Log(con.rewards.RewardId);
-                                    GameSave.Skin = Sid.ToArray();
+                                    GameSave.Skin = skinIds.ToArray();
                                     Debug.Log("获得球皮肤");
                                 }
                             }
                             break;
                         case "table":
                             {
-                                if (!Tid.Contains(con.rewards.RewardId))
+                                if (!tableIds.Contains(con.rewards.RewardId))
                                 {
-                                   Tid.Add(con.rewards.RewardId);
+                                   tableIds.Add(con.rewards.RewardId);
                                   
                                     Reward.Add(con.rewards);
-                                    GameSave.Table = Tid.ToArray();
+                                    GameSave.Table = tableIds.ToArray();
                                     Debug.Log("获得左面皮肤" + con.rewards.RewardId);
                                 }
                             }
                             break;
                         case "trail":
                             {
-                                if (!Rid.Contains(con.rewards.RewardId))
+                                if (!trailIds.Contains(con.rewards.RewardId))
                                 {
-                                    Rid.Add(con.rewards.RewardId);
+                                    trailIds.Add(con.rewards.RewardId);
                                     Reward.Add(con.rewards);
-                                    GameSave.Trail = Rid.ToArray();
+                                    GameSave.Trail = trailIds.ToArray();
                                       Debug.Log("获得特效");
                                 }
                             }

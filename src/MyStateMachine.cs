@@ -124,12 +124,12 @@ public class StateGame : AAppState
     /// </summary>
     public override void ExitState()
     {
-        AchievementManager.Instance().SetAchiement(AchievementType.Reborn,GameSave.Reborn);
-        AchievementManager.Instance().SetAchiement(AchievementType.Best, GameSave.Best);
-        AchievementManager.Instance().SetAchiement(AchievementType.Begin, GameSave.Begin);
-        AchievementManager.Instance().SetAchiement(AchievementType.Explode, GameSave.Explode);
-        AchievementManager.Instance().SetAchiement(AchievementType.Merge, GameSave.Merge);
-        AchievementManager.Instance().SetAchiement(AchievementType.TotalScore, GameSave.TotalScore);
+        AchievementManager.Instance().SetAchievement(AchievementType.Reborn,GameSave.Reborn);
+        AchievementManager.Instance().SetAchievement(AchievementType.Best, GameSave.Best);
+        AchievementManager.Instance().SetAchievement(AchievementType.Begin, GameSave.Begin);
+        AchievementManager.Instance().SetAchievement(AchievementType.Explode, GameSave.Explode);
+        AchievementManager.Instance().SetAchievement(AchievementType.Merge, GameSave.Merge);
+        AchievementManager.Instance().SetAchievement(AchievementType.TotalScore, GameSave.TotalScore);
     }
 
     public override void UpdateState()

@@ -128,12 +128,12 @@ public class AchievementTests
             Player.Language = SystemLanguage.English;
             manager = new AchievementManager();
             Assert.Equal("Revive 2 times", manager.RewardTable[type.trail][3].tips);
-            manager.SetAchiement(AchievementType.TotalScore, 2500);
-            manager.SetAchiement(AchievementType.TotalScore, 2500);
+            manager.SetAchievement(AchievementType.TotalScore, 2500);
+            manager.SetAchievement(AchievementType.TotalScore, 2500);
             Assert.Equal(new[] { "ball_2", "ball_3" }, manager.Reward.Select(r => r.value));
-            manager.SetAchiement(AchievementType.TotalScore, 5000);
-            manager.SetAchiement(AchievementType.Best, 99);
-            manager.SetAchiement(AchievementType.Best, 300);
+            manager.SetAchievement(AchievementType.TotalScore, 5000);
+            manager.SetAchievement(AchievementType.Best, 99);
+            manager.SetAchievement(AchievementType.Best, 300);
             Assert.Equal(new[] { "ball_2", "ball_3", "ball_4", "table_6", "table_7" }, manager.Reward.Select(r => r.value));
             Assert.Equal(new[] { 1, 2, 3 }, GameSave.Skin);
             Assert.Equal(new[] { 5, 6 }, GameSave.Table);
