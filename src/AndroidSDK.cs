@@ -243,12 +243,10 @@ public class AndroidSDK:MonoBehaviour {
     /// <param name="endtime"></param>
     /// <param name="time"></param>
     /// <returns></returns>
-	int TDOA(DateTime starttime, DateTime endtime, _time time)
+	int TimeDifference(DateTime starttime, DateTime endtime, _time time)
     {
-        DateTime dt1 = starttime;
-        DateTime dt2 = endtime;
-        TimeSpan t1 = new TimeSpan(dt1.Ticks);
-        TimeSpan t2 = new TimeSpan(dt2.Ticks);
+        TimeSpan t1 = new TimeSpan(starttime.Ticks);
+        TimeSpan t2 = new TimeSpan(endtime.Ticks);
         // Duration makes the span non-negative, so argument order does not matter.
         TimeSpan dtF = t1.Subtract(t2).Duration();
 		switch (time)
@@ -273,7 +271,7 @@ public class AndroidSDK:MonoBehaviour {
         int timedifference = 0;
         if (IsRated==false)
         {
-			timedifference = TDOA(Convert.ToDateTime(FirstStartTime, CultureInfo.InvariantCulture), System.DateTime.Now,_time.minutes);//时间差
+			timedifference = TimeDifference(Convert.ToDateTime(FirstStartTime, CultureInfo.InvariantCulture), System.DateTime.Now,_time.minutes);//时间差
             int timeinterval = int.Parse(TIME_INTERVAL);
             if (timedifference != -1)
             {

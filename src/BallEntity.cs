@@ -67,7 +67,7 @@ public class BallEntity : MonoBehaviour
 
     private Renderer bodyRenderer;
 
-    private Dictionary<BallColor, Color> defaultColorS = new Dictionary<BallColor, Color>();
+    private Dictionary<BallColor, Color> defaultColors = new Dictionary<BallColor, Color>();
     private Vector3 lastSize = Vector3.one;
     private Vector3 size = Vector3.one;
     private float timeCount_Size = 0;
@@ -108,11 +108,11 @@ public class BallEntity : MonoBehaviour
     {
         rigidbody = GetComponent<Rigidbody>();
         var body = transform.Find("Body");
-        defaultColorS.Add(BallColor.blue, body.Find("Model_Ball_" + BallColor.blue.ToString()).GetComponentInChildren<Renderer>(true).material.color);
-        defaultColorS.Add(BallColor.red, body.Find("Model_Ball_" + BallColor.red.ToString()).GetComponentInChildren<Renderer>(true).material.color);
-        defaultColorS.Add(BallColor.yellow, body.Find("Model_Ball_" + BallColor.yellow.ToString()).GetComponentInChildren<Renderer>(true).material.color);
-        defaultColorS.Add(BallColor.green, body.Find("Model_Ball_" + BallColor.green.ToString()).GetComponentInChildren<Renderer>(true).material.color);
-        defaultColorS.Add(BallColor.purple, body.Find("Model_Ball_" + BallColor.purple.ToString()).GetComponentInChildren<Renderer>(true).material.color);
+        defaultColors.Add(BallColor.blue, body.Find("Model_Ball_" + BallColor.blue.ToString()).GetComponentInChildren<Renderer>(true).material.color);
+        defaultColors.Add(BallColor.red, body.Find("Model_Ball_" + BallColor.red.ToString()).GetComponentInChildren<Renderer>(true).material.color);
+        defaultColors.Add(BallColor.yellow, body.Find("Model_Ball_" + BallColor.yellow.ToString()).GetComponentInChildren<Renderer>(true).material.color);
+        defaultColors.Add(BallColor.green, body.Find("Model_Ball_" + BallColor.green.ToString()).GetComponentInChildren<Renderer>(true).material.color);
+        defaultColors.Add(BallColor.purple, body.Find("Model_Ball_" + BallColor.purple.ToString()).GetComponentInChildren<Renderer>(true).material.color);
     }
 
     public void Init(BallColor color)
@@ -187,9 +187,9 @@ public class BallEntity : MonoBehaviour
         }
         // Colour is absent from the table for black and colour balls, which keep whatever colour
         // their material has.
-        if (defaultColorS.ContainsKey(ballColor))
+        if (defaultColors.ContainsKey(ballColor))
         {
-            bodyRenderer.material.color = defaultColorS[ballColor];
+            bodyRenderer.material.color = defaultColors[ballColor];
         }
     }
 
@@ -261,14 +261,14 @@ public class BallEntity : MonoBehaviour
         {
             // Flashes between the base colour and its desaturated version, speeding up as t/2 is
             // squared; after 2 seconds the ball explodes.
-            float _x = timeCount_Blow / 2;
-            _x = Mathf.Pow(_x, 2.0f);
-            _x = Mathf.Sin(Mathf.PI * (0.5f + 10 * _x));
-            _x = Mathf.Pow(_x, 2.0f);
+            float blend = timeCount_Blow / 2;
+            blend = Mathf.Pow(blend, 2.0f);
+            blend = Mathf.Sin(Mathf.PI * (0.5f + 10 * blend));
+            blend = Mathf.Pow(blend, 2.0f);
             float h, s, v;
-            Color.RGBToHSV(defaultColorS[ballColor], out h, out s, out v);
+            Color.RGBToHSV(defaultColors[ballColor], out h, out s, out v);
             Color newColor = Color.HSVToRGB(h, 0, v);
-            bodyRenderer.material.color = Color.Lerp(defaultColorS[ballColor], newColor, _x);
+            bodyRenderer.material.color = Color.Lerp(defaultColors[ballColor], newColor, blend);
 
             if (timeCount_Blow < 2)
             {
@@ -281,12 +281,12 @@ public class BallEntity : MonoBehaviour
         }
         else if(State == BallState.Free && level == GameDefine.boom_Num - 1)
         {
-            float _x = Mathf.Sin(Mathf.PI * Time.time);
-            _x = Mathf.Pow(_x, 2.0f);
+            float blend = Mathf.Sin(Mathf.PI * Time.time);
+            blend = Mathf.Pow(blend, 2.0f);
             float h, s, v;
-            Color.RGBToHSV(defaultColorS[ballColor], out h, out s, out v);
+            Color.RGBToHSV(defaultColors[ballColor], out h, out s, out v);
             Color newColor = Color.HSVToRGB(h, 0, v);
-            bodyRenderer.material.color = Color.Lerp(defaultColorS[ballColor], newColor, _x);
+            bodyRenderer.material.color = Color.Lerp(defaultColors[ballColor], newColor, blend);
         }
     }
 
@@ -315,16 +315,16 @@ public class BallEntity : MonoBehaviour
         {
             if (hit.rigidbody != null)
             {
-                BallEntity body = hit.rigidbody.GetComponent<BallEntity>();
+                BallEntity hitBall = hit.rigidbody.GetComponent<BallEntity>();
                 // Waiting balls are not touched; black balls in range are destroyed for 1 point,
                 // others are pushed away from the blast at height 1.
-                if (body.State == BallEntity.BallState.Free || body.State == BallEntity.BallState.Blowing)
+                if (hitBall.State == BallEntity.BallState.Free || hitBall.State == BallEntity.BallState.Blowing)
                 {
-                    if(body.BallColor == BallColor.black)
+                    if(hitBall.BallColor == BallColor.black)
                     {
-                        BallEntityManager.Instance.Remove(body);
-                        EffectManager.Instance.Blow(BallColor.black, body.transform.position);
-                        GameRule.Instance.AddScore(1, body.transform.position);
+                        BallEntityManager.Instance.Remove(hitBall);
+                        EffectManager.Instance.Blow(BallColor.black, hitBall.transform.position);
+                        GameRule.Instance.AddScore(1, hitBall.transform.position);
                         GameSave.Explode++;
                     }
                     else

@@ -47,51 +47,51 @@ public class EffectManager : MonoBehaviour
 		Show(collision, worldPoint);
 	}
 
-	internal void Show(GameObject gameObject, Vector3 worldPoint)
+	internal void Show(GameObject prefab, Vector3 worldPoint)
 	{
 		//找到刪了的物件
-		GameObject instance;
-		if (!unUse.ContainsKey(gameObject))
+		GameObject copy;
+		if (!unUse.ContainsKey(prefab))
 		{
-			unUse.Add(gameObject, new List<GameObject>());
+			unUse.Add(prefab, new List<GameObject>());
 		}
-		if (unUse[gameObject].Count > 0)
+		if (unUse[prefab].Count > 0)
 		{
-			instance = unUse[gameObject][0];
-			unUse[gameObject].RemoveAt(0);
+			copy = unUse[prefab][0];
+			unUse[prefab].RemoveAt(0);
 		}
 		else
 		{
-			instance = Instantiate(gameObject, transform);
+			copy = Instantiate(prefab, transform);
 		}
 		// A copy is added here only after leaving the idle list or being newly created, so the Add
 		// never sees duplicates.
-		inUse.Add(instance, gameObject);
+		inUse.Add(copy, prefab);
 		// When the copy's timer ends it returns itself to its prefab's idle list.
-		instance.GetComponent<EffectTimeTrigger>().OnFinish = () =>
-			 Remove(instance);
-		instance.transform.position = worldPoint;
-		instance.SetActive(true);
+		copy.GetComponent<EffectTimeTrigger>().OnFinish = () =>
+			 Remove(copy);
+		copy.transform.position = worldPoint;
+		copy.SetActive(true);
 	}
 	//被刪掉的東西
-	internal void Remove(GameObject obj)
+	internal void Remove(GameObject copy)
 	{
-		GameObject tmp = null;
-		if (inUse.ContainsKey(obj))
+		GameObject prefab = null;
+		if (inUse.ContainsKey(copy))
 		{
-			tmp = inUse[obj];
-			inUse.Remove(obj);
+			prefab = inUse[copy];
+			inUse.Remove(copy);
 		}
-		if (tmp != null)
+		if (prefab != null)
 		{
 			if (!unUse.ContainsKey(this.gameObject))
 			{
 				unUse.Add(this.gameObject, new List<GameObject>());
 			}
 			// The Contains check keeps a copy from being listed idle twice.
-			if (!unUse[tmp].Contains(obj))
+			if (!unUse[prefab].Contains(copy))
 			{
-				unUse[tmp].Add(obj);
+				unUse[prefab].Add(copy);
 			}
 		}
 	}

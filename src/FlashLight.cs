@@ -20,14 +20,14 @@ public class FlashLight : MonoBehaviour
   private bool Switch;
 
   //基础颜色
-  public void ChangeFlashLight(BallColor cllis)
+  public void ChangeFlashLight(BallColor color)
   {
     time = 0;
     // Pre-increment shifts the number by one, so colour value 0 plays clip "Pooltable_light01".
-    animation.Play("Pooltable_light0" + (int)++cllis);
+    animation.Play("Pooltable_light0" + (int)++color);
   }
 
-  private void Change(GameObject cllis)
+  private void Change(GameObject go)
   {
   }
 

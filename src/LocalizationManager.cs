@@ -15,8 +15,7 @@ public class LocalizationManager
         {
            asset = Resources.Load<TextAsset>("Language/English");
         }
-        string str = asset.text;
-        string[] array = str.Split('\r', '\n');
+        string[] array = asset.text.Split('\r', '\n');
         foreach (var item in array)
         {
             // Blank lines and lines without '=' are skipped.

@@ -23,31 +23,31 @@ public class UI_BallAward : MonoBehaviour {
     }
 
     public void Creat(string text, Vector3 worldPosition) {
-        UILabel temp;
+        UILabel award;
         if (unUse.Count > 0) {
-            temp = unUse[0];
+            award = unUse[0];
             unUse.RemoveAt(0);
         } else {
-            temp = Instantiate(label.gameObject, transform).GetComponent<UILabel>();
+            award = Instantiate(label.gameObject, transform).GetComponent<UILabel>();
         }
-        inUse.Add(temp);
-        temp.gameObject.SetActive(true);
+        inUse.Add(award);
+        award.gameObject.SetActive(true);
         // Pooled labels come back faded, so alpha is reset before reuse.
-        temp.alpha = 1f;
-        temp.text = text;
+        award.alpha = 1f;
+        award.text = text;
         // Offset two world units up before converting, so the text sits above the ball.
-        temp.transform.position = UIMgr.Instance().WorldToUIPoint(worldPosition + Vector3.up * 2);
-        temp.GetComponent<TweenAlpha>().ResetToBeginning();
-        temp.GetComponent<TweenAlpha>().PlayForward();
-        temp.GetComponent<TweenAlpha>().SetOnFinished(() => {
-            temp.gameObject.SetActive(false);
+        award.transform.position = UIMgr.Instance().WorldToUIPoint(worldPosition + Vector3.up * 2);
+        award.GetComponent<TweenAlpha>().ResetToBeginning();
+        award.GetComponent<TweenAlpha>().PlayForward();
+        award.GetComponent<TweenAlpha>().SetOnFinished(() => {
+            award.gameObject.SetActive(false);
             // The Contains checks keep each label in just one list, once, even if the finish
             // callback runs again.
-            if (inUse.Contains(temp)) {
-                inUse.Remove(temp);
+            if (inUse.Contains(award)) {
+                inUse.Remove(award);
             }
-            if (!unUse.Contains(temp)) {
-                unUse.Add(temp);
+            if (!unUse.Contains(award)) {
+                unUse.Add(award);
             }
         });
     }

@@ -206,16 +206,16 @@ public class UI_Launcher : MonoBehaviour {
             // screen, a 54 px drag gives 0.525.
             power = Mathf.Max(0, Mathf.Min(1f, 0.05f + 0.95f * dir.magnitude / maxDis));
 
-            Color tem = canShoot;
+            Color color = canShoot;
             // A drag above the launcher gives negative y, a shot that cannot be fired.
             if (dir.y < 0)
             {
-                tem = noShoot;
+                color = noShoot;
             }
 
             for (int i = 0; i < aim.childCount; i++)
             {
-                aim.GetChild(i).GetComponent<UISprite>().color = tem;
+                aim.GetChild(i).GetComponent<UISprite>().color = color;
                 // Dots start 68 units out and spread over up to half the UI height, scaled by
                 // power.
                 aim.GetChild(i).transform.localPosition = dir.normalized * 68 + dir.normalized * (root.activeHeight * 0.5f) * power * i / (aim.childCount - 1f);
@@ -271,11 +271,11 @@ public class UI_Launcher : MonoBehaviour {
             {
                 Vector3 targetPos = transform.localPosition + Vector3.down * 200 + Vector3.left * 120 * i;
                 Vector3 dir = targetPos - inUse[index].transform.localPosition;
-                float tem = sortSpeed * Time.deltaTime;
+                float step = sortSpeed * Time.deltaTime;
 
-                if (dir.magnitude > tem)
+                if (dir.magnitude > step)
                 {
-                    inUse[index].transform.localPosition += dir.normalized * tem;
+                    inUse[index].transform.localPosition += dir.normalized * step;
                 }
                 else
                 {

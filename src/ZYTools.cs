@@ -170,8 +170,7 @@ public class ZYTools : MonoBehaviour {
 			return string.Empty;
 
 		AndroidJavaClass cls_UnityNativeSDK = new AndroidJavaClass ("com.zongyi.zysdk.unity.ZYSDKU3D");
-		var result = cls_UnityNativeSDK.CallStatic<string> ("GetParamOf", key);
-		return result;
+		return cls_UnityNativeSDK.CallStatic<string> ("GetParamOf", key);
 	}
 
 	/// <summary>
@@ -185,8 +184,7 @@ public class ZYTools : MonoBehaviour {
 			return false;
 
 		AndroidJavaClass cls_UnityNativeSDK = new AndroidJavaClass ("com.zongyi.zysdk.unity.ZYSDKU3D");
-		var canRate = cls_UnityNativeSDK.CallStatic<bool> ("IsCanRate");
-		return canRate;
+		return cls_UnityNativeSDK.CallStatic<bool> ("IsCanRate");
 	}
 
 	/// <summary>

@@ -95,15 +95,15 @@ namespace Share{
 			}
 			// ReadPixels must run after the frame has finished rendering.
 			yield return new WaitForEndOfFrame();
-			var texture1 = GetTexture(useScreenShot);
-			texture1.Apply();
+			var texture = GetTexture(useScreenShot);
+			texture.Apply();
 
 			yield return 0;
-			byte[] bytes = texture1.EncodeToPNG();
+			byte[] bytes = texture.EncodeToPNG();
 			File.WriteAllBytes(sspath, bytes);
 			// Only the screenshot is this call's own texture; picDefault stays.
 			if (useScreenShot) {
-				Destroy (texture1);
+				Destroy (texture);
 			}
 			Debug.Log("Screenshot saved: " + sspath);
 			OnShareimage(shareTitle ,sspath ,shareUrl ,OKCallback,FailCallBack);
@@ -113,9 +113,9 @@ namespace Share{
 		{
 			if (useScreenShot) {
 				// RGB24 drops alpha; the capture covers the whole screen.
-				Texture2D texture1 = new Texture2D (Screen.width, Screen.height, TextureFormat.RGB24, false);
-				texture1.ReadPixels (new Rect (0, 0, Screen.width, Screen.height), 0, 0);
-				return texture1;
+				Texture2D texture = new Texture2D (Screen.width, Screen.height, TextureFormat.RGB24, false);
+				texture.ReadPixels (new Rect (0, 0, Screen.width, Screen.height), 0, 0);
+				return texture;
 			} else {
 				// Must be assigned in the inspector and readable, since it is encoded to PNG
 				// afterwards.
