@@ -35,10 +35,10 @@ public class FitScreen : MonoBehaviour
         {
             // A screen taller than 9:16 gets bars above and below; the viewport height is
             // width/9*16 divided by screen height.
-            float fitwidth = Screen.width / native;
-            float portW = fitwidth / Screen.height;
-            float left = (1 - portW) / 2;
-            camera.rect = new Rect(0, left, 1, portW);
+            float fitheight = Screen.width / native;
+            float portH = fitheight / Screen.height;
+            float bottom = (1 - portH) / 2;
+            camera.rect = new Rect(0, bottom, 1, portH);
         }
         else
         {
