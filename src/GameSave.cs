@@ -137,15 +137,15 @@ public class GameSave
         {
             // A missing key reads as 1, so vibration is on by default; any stored value other than
             // 1 means off.
-            int stored = 1;
+            int tem = 1;
             if (PlayerPrefs.HasKey("Shake"))
             {
 
-                stored = PlayerPrefs.GetInt("Shake");
-                Debug.Log(stored);
+                tem = PlayerPrefs.GetInt("Shake");
+                Debug.Log(tem);
             }
 
-            if (stored == 1)
+            if (tem == 1)
             {
                 Instance.shake = true;
                 return Instance.shake;
@@ -163,16 +163,16 @@ public class GameSave
 
                 Instance.shake = value;
 
-                int stored;
+                int tem;
                 if (Instance.shake)
                 {
-                    stored = 1;
+                    tem = 1;
                 }
                 else
                 {
-                    stored = 0;
+                    tem = 0;
                 }
-                PlayerPrefs.SetInt("Shake", stored);
+                PlayerPrefs.SetInt("Shake", tem);
 
                 PlayerPrefs.Save();
 
@@ -416,20 +416,20 @@ public class GameSave
     {
         get
         {
-            string stored = string.Empty;
+            string tem = string.Empty;
             if (PlayerPrefs.HasKey("trail"))
             {
-                stored = PlayerPrefs.GetString("trail");
+                tem = PlayerPrefs.GetString("trail");
             }
 
-            string[] arr = stored.Split('|');
+            string[] arr = tem.Split('|');
             var ids = new System.Collections.Generic.List<int>();
-            foreach (string piece in arr)
+            foreach (string obj in arr)
             {
                 // Skips the empty piece left by the leading '|'. A missing or empty key therefore
                 // yields an empty array.
-                if (piece.Length != 0)
-                    ids.Add(int.Parse(piece));
+                if (obj.Length != 0)
+                    ids.Add(int.Parse(obj));
             }
             return ids.ToArray();
         }
@@ -440,23 +440,23 @@ public class GameSave
         {
             // GetString returns an empty string for a missing key, so the first stored id becomes
             // "|id".
-            string stored = PlayerPrefs.GetString("trail");
+            string tem = PlayerPrefs.GetString("trail");
             for (int i = 0; i < value.Length; i++)
             {
                 var ids = new System.Collections.Generic.List<int>();
-                foreach (int id in Trail)
+                foreach (int obj in Trail)
                 {
-                    ids.Add(id);
+                    ids.Add(obj);
                 }
                 if (!ids.Contains(value[i]))
                 {
                     Debug.Log(value.Length);
-                    stored += '|';
-                    stored += value[i];
+                    tem += '|';
+                    tem += value[i];
                 }
             }
 
-            PlayerPrefs.SetString("trail", stored);
+            PlayerPrefs.SetString("trail", tem);
 
             PlayerPrefs.Save();
         }
@@ -470,42 +470,42 @@ public class GameSave
     {
         get
         {
-            string stored = string.Empty;
+            string tem = string.Empty;
             if (PlayerPrefs.HasKey("skin"))
             {
-                stored = PlayerPrefs.GetString("skin");
+                tem = PlayerPrefs.GetString("skin");
             }
 
-            string[] arr = stored.Split('|');
+            string[] arr = tem.Split('|');
             var ids = new System.Collections.Generic.List<int>();
-            foreach (string piece in arr)
+            foreach (string obj in arr)
             {
-                if (piece.Length != 0)
-                    ids.Add(int.Parse(piece));
+                if (obj.Length != 0)
+                    ids.Add(int.Parse(obj));
             }
             return ids.ToArray();
         }
 
         set
         {
-            string stored = PlayerPrefs.GetString("skin");
+            string tem = PlayerPrefs.GetString("skin");
             for (int i = 0; i < value.Length; i++)
             {
                 var ids = new System.Collections.Generic.List<int>();
-                foreach (int id in Skin)
+                foreach (int obj in Skin)
                 {
-                    ids.Add(id);
+                    ids.Add(obj);
                 }
 
                 if (!ids.Contains(value[i]))
                 {
                     Debug.Log(value.Length);
-                    stored += '|';
-                    stored += value[i];
+                    tem += '|';
+                    tem += value[i];
                 }
             }
 
-            PlayerPrefs.SetString("skin", stored);
+            PlayerPrefs.SetString("skin", tem);
 
             PlayerPrefs.Save();
         }
@@ -518,43 +518,43 @@ public class GameSave
     {
         get
         {
-            string stored = string.Empty;
+            string tem = string.Empty;
             if (PlayerPrefs.HasKey("table"))
             {
-                stored = PlayerPrefs.GetString("table");
+                tem = PlayerPrefs.GetString("table");
             }
 
-            string[] arr = stored.Split('|');
+            string[] arr = tem.Split('|');
             var ids = new System.Collections.Generic.List<int>();
-            foreach (string piece in arr)
+            foreach (string obj in arr)
             {
-                if (piece.Length != 0)
-                    ids.Add(int.Parse(piece));
+                if (obj.Length != 0)
+                    ids.Add(int.Parse(obj));
             }
             return ids.ToArray();
         }
 
         set
         {
-            string stored = PlayerPrefs.GetString("table");
-            Debug.Log(stored);
+            string tem = PlayerPrefs.GetString("table");
+            Debug.Log(tem);
             for (int i = 0; i < value.Length; i++)
             {
                 var ids = new System.Collections.Generic.List<int>();
-                foreach (int id in Table)
+                foreach (int obj in Table)
                 {
-                    ids.Add(id);
+                    ids.Add(obj);
                 }
 
                 if (!ids.Contains(value[i]))
                 {
                     Debug.Log(value.Length);
-                    stored += '|';
-                    stored += value[i];
+                    tem += '|';
+                    tem += value[i];
                 }
             }
-            Debug.Log(stored);
-            PlayerPrefs.SetString("table", stored);
+            Debug.Log(tem);
+            PlayerPrefs.SetString("table", tem);
 
             PlayerPrefs.Save();
         }
@@ -571,42 +571,42 @@ public class GameSave
         // Unlocked achievement ids, in the same '|' format with the add-only setter used by Trail.
         get
         {
-            string stored = string.Empty;
+            string tem = string.Empty;
             if (PlayerPrefs.HasKey("achievement"))
             {
-                stored = PlayerPrefs.GetString("achievement");
+                tem = PlayerPrefs.GetString("achievement");
             }
 
-            string[] arr = stored.Split('|');
+            string[] arr = tem.Split('|');
             var ids = new System.Collections.Generic.List<int>();
-            foreach (string piece in arr)
+            foreach (string obj in arr)
             {
-                if (piece.Length != 0)
-                    ids.Add(int.Parse(piece));
+                if (obj.Length != 0)
+                    ids.Add(int.Parse(obj));
             }
             return ids.ToArray();
         }
 
         set
         {
-            string stored = PlayerPrefs.GetString("achievement");
+            string tem = PlayerPrefs.GetString("achievement");
             for (int i = 0; i < value.Length; i++)
             {
                 var ids = new System.Collections.Generic.List<int>();
-                foreach (int id in Achievement)
+                foreach (int obj in Achievement)
                 {
-                    ids.Add(id);
+                    ids.Add(obj);
                 }
 
                 if (!ids.Contains(value[i]))
                 {
                     Debug.Log(value.Length);
-                    stored += '|';
-                    stored += value[i];
+                    tem += '|';
+                    tem += value[i];
                 }
             }
 
-            PlayerPrefs.SetString("achievement", stored);
+            PlayerPrefs.SetString("achievement", tem);
 
             PlayerPrefs.Save();
         }
